@@ -34,7 +34,7 @@ namespace adatbazis
             this.corder= new Dictionary<Csomag, int>(new CsEqComp());
         }
 
-        private static string EscapeFilter(string value)
+        internal static string EscapeFilter(string value)
         {
             return (value ?? "").Replace("'", "''");
         }

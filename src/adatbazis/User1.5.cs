@@ -194,7 +194,6 @@ namespace adatbazis
             refresh_osszeg();
         }
 
-        public Mozgas mozgas_to_print;
         public void print_posta_piros(object sender, EventArgs e)
         {
             MenuItem mi = (MenuItem)sender;
@@ -432,9 +431,6 @@ namespace adatbazis
             dateTimePicker_osszesito.Value = DateTime.Today;
             set_nyomtatas();
         }
-        public PrintDocument doc;
-        public Nyomtato nyomtato;
-        public PrintPreviewDialog pp;
         /// <summary>
         /// Each call builds a new PrintDocument and a new preview dialog and wires Print to them.
         /// Callers must call this before setting Landscape on doc, or the setting lands on the
@@ -681,7 +677,6 @@ namespace adatbazis
             numericUpDown_mennyi.Focus();
         }
 
-        ToolTip t = new ToolTip();
         private void listV_eladas_mozgasok_MouseMove(object sender, MouseEventArgs e)
         {
             // Right-button drags are forwarded to the MouseDown handler so the context menu still

@@ -322,7 +322,7 @@ namespace adatbazis
         /// <param name="p">
         /// Beszúrandó elemek
         /// </param>
-        public string AddRow(String tablanev, String[] p)
+        public string AddRow(String tablanev, params String[] p)
         {
             if (p[0] == null || p[0] == "")
             {
