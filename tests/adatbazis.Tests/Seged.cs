@@ -2,7 +2,13 @@ using System;
 using System.Data;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Reflection;
+using System.Windows.Forms;
 using adatbazis;
+using Xunit;
+
+// A program a munkamappából olvas (cucc.db), és ablakokat nyit: a tesztek egymás után futnak.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace adatbazis.Tests
 {
@@ -22,6 +28,39 @@ namespace adatbazis.Tests
                 new BinaryFormatter().Serialize(fs, ds);
             File.WriteAllText(Path.Combine(mappa, "test.txt"), "");
             return mappa;
+        }
+
+        /// <summary>
+        /// A főablak egy friss adatmappában, bejelentkezés nélkül a megadott userrel (a
+        /// User1_Load-ból a bejelentkezés utáni rész fut: reset_all).
+        /// </summary>
+        public static User1 Ablak(string usernev)
+        {
+            Environment.CurrentDirectory = UjMappa();
+            User1 ablak = new User1();
+            ablak.user = new LoginInfo().Load(ablak.db, usernev);
+            ablak.CreateControl();
+            Hiv(ablak, "reset_all");
+            return ablak;
+        }
+
+        /// <summary>
+        /// Az ablak egy (akár privát) metódusát hívja.
+        /// </summary>
+        public static object Hiv(object o, string nev, params object[] args)
+        {
+            foreach (MethodInfo mi in o.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if (mi.Name == nev && mi.GetParameters().Length == args.Length)
+                    return mi.Invoke(o, args);
+            throw new MissingMethodException(o.GetType().Name, nev);
+        }
+
+        /// <summary>
+        /// Az ablak egy (akár privát) mezője, például egy vezérlője.
+        /// </summary>
+        public static T Mezo<T>(object o, string nev)
+        {
+            return (T)o.GetType().GetField(nev, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
         }
 
         public static OleDbAdatbazis UjDb()
