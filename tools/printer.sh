@@ -7,9 +7,14 @@ if ! lpstat -r >/dev/null 2>&1; then
     cupsd >/dev/null 2>&1 || true
     for i in 1 2 3 4 5 6 7 8 9 10; do lpstat -r >/dev/null 2>&1 && break; sleep 1; done
 fi
-if ! lpstat -p PDF >/dev/null 2>&1; then
-    lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null \
-        || lpadmin -p PDF -E -v cups-pdf:/ -m everywhere 2>/dev/null \
-        || lpadmin -p PDF -E -v cups-pdf:/
-fi
+# Mono draws a landscape page turned already and still sends "landscape" with the job; CUPS's
+# pstops would then turn every page after the first once more. So the PostScript goes to
+# cups-pdf as it comes (the PPD's own filter line, commented out there, is replaced).
+ppd=$(mktemp --suffix=.ppd)
+sed 's|^\*% cupsFilter:.*|*cupsFilter: "application/postscript 0 -"|' /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd > "$ppd"
+lpadmin -p PDF -E -v cups-pdf:/ -P "$ppd"
+rm -f "$ppd"
 lpadmin -d PDF
+# cups-pdf lets ghostscript turn each page by the direction of most of its text; the pages
+# (vertical table headers, landscape sheets) keep the orientation they are printed in.
+sed -i 's|^#\?GSCall .*|GSCall %s -q -dCompatibilityLevel=%s -dNOPAUSE -dBATCH -dSAFER -sDEVICE=pdfwrite -sOutputFile="%s" -dAutoRotatePages=/None -dAutoFilterColorImages=false -dColorImageFilter=/FlateEncode -dPDFSETTINGS=/prepress -c -f %s|' /etc/cups/cups-pdf.conf

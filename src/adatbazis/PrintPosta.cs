@@ -77,7 +77,7 @@ namespace adatbazis
         /// egységében (század hüvelyk), így a szöveg 100/72-szer messzebb és nagyobb lenne. Pont
         /// egységgel és 0,72-es nagyítással a kettő egyezik, a rajz marad század hüvelykben. Csak
         /// ennek a lapnak üres a VisibleClipBounds-a (előnézeten, képen nem). Utána a
-        /// Font.GetHeight(Graphics) pontot ad, ezért a sormagasságot előbb kell kérni.
+        /// Font.GetHeight(Graphics) pontot ad, ezért a sormagasság GetHeight(100).
         /// </summary>
         internal static void MonoJavitas(PrintPageEventArgs e)
         {

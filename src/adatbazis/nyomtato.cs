@@ -867,7 +867,7 @@ namespace adatbazis
                             format.Alignment = StringAlignment.Near;
                             format.FormatFlags = StringFormatFlags.DirectionVertical;
                             format.LineAlignment = StringAlignment.Center;
-                            this.e.Graphics.DrawString(this.sorok[x][y], this.f, new SolidBrush(this.szinek[x][y]), this.xracsok[y] + (this.xracsok[y + 1] - this.xracsok[y]) / 2 + X, this.yracsok[x] + Y, format);
+                            Fuggoleges(this.sorok[x][y], this.szinek[x][y], this.xracsok[y] + (this.xracsok[y + 1] - this.xracsok[y]) / 2 + X, this.yracsok[x] + Y, format);
                         }
                     }
                     else if (x == 1)
@@ -884,7 +884,7 @@ namespace adatbazis
                             format.Alignment = StringAlignment.Far;
                             format.FormatFlags = StringFormatFlags.DirectionVertical;
                             format.LineAlignment = StringAlignment.Center;
-                            this.e.Graphics.DrawString(this.sorok[x][y], this.f, new SolidBrush(this.szinek[x][y]), this.xracsok[y] + (this.xracsok[y + 1] - this.xracsok[y]) / 2 + X, this.yracsok[x + 1] + Y, format);
+                            Fuggoleges(this.sorok[x][y], this.szinek[x][y], this.xracsok[y] + (this.xracsok[y + 1] - this.xracsok[y]) / 2 + X, this.yracsok[x + 1] + Y, format);
                         }
                     }
                     else
@@ -916,11 +916,26 @@ namespace adatbazis
         }
 
         /// <summary>
+        /// Mono (libgdiplus) draws no DirectionVertical text at all, so the header cells are drawn
+        /// turned by 90 degrees, which is how GDI+ lays out vertical text.
+        /// </summary>
+        private void Fuggoleges(string szoveg, Color szin, float x, float y, StringFormat format)
+        {
+            System.Drawing.Drawing2D.Matrix eredeti = this.e.Graphics.Transform;
+            format.FormatFlags = StringFormatFlags.NoClip;
+            this.e.Graphics.TranslateTransform(x, y);
+            this.e.Graphics.RotateTransform(90);
+            this.e.Graphics.DrawString(szoveg, this.f, new SolidBrush(szin), 0, 0, format);
+            this.e.Graphics.Transform = eredeti;
+        }
+
+        /// <summary>
         /// Dispatches by the report prepared last. The table layout is computed only while pages is
         /// 0.
         /// </summary>
         public void Print(PrintPageEventArgs ee, Label helpLabel, Font ff)
         {
+            PrintPosta.MonoJavitas(ee);
             if (wtftoprint == "arlista") PrintArlista(ee, helpLabel, ff);
             else
                 if (wtftoprint == "lejarat") PrintLejarat(ee, helpLabel, ff);
@@ -975,8 +990,9 @@ namespace adatbazis
             else
                 CSLista = arlista.alap;
             CSLista.Sort(this.c);
-            // Row pitch is one pixel more than the font line height.
-            int rows = Convert.ToInt32(this.f.GetHeight(this.e.Graphics)) + 1;
+            // Row pitch is one unit more than the font line height in the page's 1/100 inch (the
+            // printer graphics of Mono gives points, see PrintPosta.MonoJavitas).
+            int rows = Convert.ToInt32(this.f.GetHeight(100)) + 1;
             int EgyOldalraHanySortCsinalok = this.e.MarginBounds.Height / rows;
 
             if (this.arlistasor == 0)
@@ -1049,7 +1065,7 @@ namespace adatbazis
             this.f = ff;
             this.e.HasMorePages = false;
 
-            int rows = Convert.ToInt32(this.f.GetHeight(this.e.Graphics)) + 1;
+            int rows = Convert.ToInt32(this.f.GetHeight(100)) + 1;
             int EgyOldalraHanySortCsinalok = this.e.MarginBounds.Height / rows;
 
             if (this.lejaratsor == 0)
