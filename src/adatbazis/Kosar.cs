@@ -56,11 +56,11 @@ namespace adatbazis
                             // matched by the product code of their first line, so a package with
                             // no lines here would throw.
                             if ((csomag.valid == "0" || csomag.valid == "1") && t.aru.arukod == csomag.tetelek[0].aru.arukod)
-                                csomagok.Add(csomag.csomagkod);
+                                for (int n = 0; n < t.mennyiseg; n++) csomagok.Add(csomag.csomagkod);
                         }
                     }
-                    // The same package code can appear more than once in csomagok when several
-                    // promotion lines share a product, and then Dec runs for it once per entry.
+                    // A package code is listed once per unit of each promotion line of its
+                    // product, so Dec takes howmany times the line's quantity.
                     foreach (string csomagkod in csomagok)
                     {
                         Csomag cs = new Csomag();
