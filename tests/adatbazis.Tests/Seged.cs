@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using adatbazis;
@@ -61,6 +63,43 @@ namespace adatbazis.Tests
         public static T Mezo<T>(object o, string nev)
         {
             return (T)o.GetType().GetField(nev, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        /// <summary>
+        /// A felugró üzenetek szövegei, amióta a Valaszolo fut.
+        /// </summary>
+        public static List<string> Uzenetek = new List<string>();
+
+        static Timer idozito;
+        static Action<Form> kezelo;
+
+        /// <summary>
+        /// Modális ablakok megválaszolása: minden üzenetablakot leír (Uzenetek) és OK-val bezár,
+        /// minden más modális ablakot a kezelonek ad (az tölti ki, zárja be). Egy modális ablak
+        /// üzenethurkában fut, 100 ms-onként.
+        /// </summary>
+        public static void Valaszolo(Action<Form> dialogKezelo)
+        {
+            Uzenetek.Clear();
+            kezelo = dialogKezelo;
+            if (idozito != null) return;
+            idozito = new Timer();
+            idozito.Interval = 100;
+            idozito.Tick += delegate
+            {
+                foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (!f.Modal) continue;
+                    FieldInfo szoveg = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    if (szoveg != null)
+                    {
+                        Uzenetek.Add((string)szoveg.GetValue(f));
+                        f.DialogResult = DialogResult.OK;
+                    }
+                    else if (kezelo != null) kezelo(f);
+                }
+            };
+            idozito.Start();
         }
 
         public static OleDbAdatbazis UjDb()
