@@ -59,7 +59,7 @@ namespace adatbazis
             eladas_arlista_sorter_comboBox = Tesz(p, Lenyilo(), 75, 5, 200, 21, null);
             eladas_arlista_sorter_comboBox.SelectedIndexChanged += eladas_arlista_sorter_comboBox_SelectedIndexChanged;
             label3 = Felirat(p, "(kattintás: kosárba)", 285, 9);
-            listV_eladas_aruk = Lista(p, 5, 32, 420, 785, columnHeader1 = Oszlop("Árlista (polcon lévő db)", 395));
+            listV_eladas_aruk = Lista(p, 5, 32, 420, 770, columnHeader1 = Oszlop("Árlista (polcon lévő db)", 395));
             listV_eladas_aruk.MouseClick += listV_eladas_arlista_MouseClick;
             tabControl_arumozgas = Tesz(p, new TabControl(), 432, 5, 835, 215, null);
             tabPage_vasarlas = Lap(tabControl_arumozgas, "Vásárlás");
@@ -105,7 +105,7 @@ namespace adatbazis
             button_eladas_fizetve = Gomb(p, "Mentés", 960, 530, 300, 75, button1_Click);
             button_eladas_fizetve.Font = new Font(Font.FontFamily, 14f, FontStyle.Bold);
             label5 = Felirat(p, "A mai nap mozgásai (jobb gomb: javítás, törlés, nyomtatás):", 432, 612);
-            listV_eladas_mozgasok = Lista(p, 432, 632, 835, 185, columnHeader3 = Oszlop("Mozgás", 810));
+            listV_eladas_mozgasok = Lista(p, 432, 632, 835, 170, columnHeader3 = Oszlop("Mozgás", 810));
             listV_eladas_mozgasok.MouseDown += listV_eladas_mozgasok_MouseDown;
             listV_eladas_mozgasok.MouseMove += listV_eladas_mozgasok_MouseMove;
 
@@ -272,7 +272,7 @@ namespace adatbazis
             textB_szv_search_card = Tesz(groupBox12, new TextBox(), 400, 25, 185, 20, null);
             textB_szv_search_nev.TextChanged += refresh_szv_vasarlok;
             textB_szv_search_card.TextChanged += refresh_szv_vasarlok;
-            listV_szv_vasarlok = Lista(p, 10, 80, 600, 700, columnHeader4 = Oszlop("Név", 380), columnHeader5 = Oszlop("Kártyaszám", 190));
+            listV_szv_vasarlok = Lista(p, 10, 80, 600, 680, columnHeader4 = Oszlop("Név", 380), columnHeader5 = Oszlop("Kártyaszám", 190));
             listV_szv_vasarlok.MouseClick += listV_szv_vasarlok_MouseClick;
             listV_szv_vasarlok.ColumnClick += listV_szv_vasarlok_ColumnClick;
             label33 = Felirat(p, "Kattints egy vásárlóra a szerkesztéshez; a fejléccel rendezhetsz.", 630, 80);
@@ -281,8 +281,8 @@ namespace adatbazis
             button11 = Gomb(p, "Kétszer felvett vásárlók összevonása", 630, 200, 300, 35, button11_Click);
 
             p = tabPage_szerk_aru;
-            groupBox14 = Tesz(p, new GroupBox(), 10, 10, 500, 770, "Termékek (kattintás: szerkesztés)");
-            lv_aruszerk = Lista(groupBox14, 10, 20, 480, 740, a = Oszlop("Név", 340), columnHeader6 = Oszlop("Ár", 110));
+            groupBox14 = Tesz(p, new GroupBox(), 10, 10, 500, 750, "Termékek (kattintás: szerkesztés)");
+            lv_aruszerk = Lista(groupBox14, 10, 20, 480, 720, a = Oszlop("Név", 340), columnHeader6 = Oszlop("Ár", 110));
             lv_aruszerk.MultiSelect = true;
             lv_aruszerk.MouseClick += lv_aruszerk_MouseClick;
             groupBox4 = Tesz(p, new GroupBox(), 520, 10, 420, 380, "Termék adatai");
@@ -314,8 +314,8 @@ namespace adatbazis
             comboB_akcio_honap.SelectedIndexChanged += comboB_akcio_honap_SelectedIndexChanged;
             checkBox_szerk_akc_bizomanyosar = Tesz(groupBox5, new CheckBox(), 10, 58, 300, 22, "Bizományosi akció (hónaptól független)");
             checkBox_szerk_akc_bizomanyosar.CheckedChanged += checkBox_szerk_akc_bizomanyosar_CheckedChanged;
-            groupBox8 = Tesz(p, new GroupBox(), 10, 110, 400, 670, "Termékek (kattintás: az akcióba)");
-            lV_szakc_aruk = Lista(groupBox8, 10, 20, 380, 640, columnHeader7 = Oszlop("Név", 260), chdarab = Oszlop("Ár", 95));
+            groupBox8 = Tesz(p, new GroupBox(), 10, 110, 400, 650, "Termékek (kattintás: az akcióba)");
+            lV_szakc_aruk = Lista(groupBox8, 10, 20, 380, 620, columnHeader7 = Oszlop("Név", 260), chdarab = Oszlop("Ár", 95));
             lV_szakc_aruk.MouseClick += lV_szakc_aruk_MouseClick;
             groupBox6 = Tesz(p, new GroupBox(), 420, 10, 400, 300, "Az akció tartalma (kattintás: kivesz)");
             lV_szakc_tartalom = Lista(groupBox6, 10, 20, 380, 270, chnev = Oszlop("Tartalom", 355));
@@ -328,7 +328,7 @@ namespace adatbazis
             button5 = Gomb(groupBox7, "Szín...", 70, 95, 150, 32, button5_Click);
             button3 = Gomb(groupBox7, "Mentés", 235, 95, 150, 32, button3_Click);
             label50 = Felirat(p, "A hónap akciói és a bizományosi akciók (kattintás: szerkesztés):", 830, 10);
-            lV_szakc_szerk = Lista(p, 830, 30, 420, 750, columnHeader21 = Oszlop("Név", 240));
+            lV_szakc_szerk = Lista(p, 830, 30, 420, 730, columnHeader21 = Oszlop("Név", 240));
             lV_szakc_szerk.Columns.Add("Ár", 80);
             lV_szakc_szerk.Columns.Add("Érvényes", 75);
             lV_szakc_szerk.MouseClick += lV_szakc_szerk_MouseClick;
@@ -372,9 +372,9 @@ namespace adatbazis
 
             p = tabPage_szerk_lejarat;
             label72 = Felirat(p, "Lejáratok (piros: 90, sárga: 180 napon belül; jobb gomb: törlés):", 10, 10);
-            listView_szerk_lejarat_ido = Lista(p, 10, 30, 450, 750, columnHeader15 = Oszlop("Termék", 300), columnHeader16 = Oszlop("Lejárat", 120));
+            listView_szerk_lejarat_ido = Lista(p, 10, 30, 450, 730, columnHeader15 = Oszlop("Termék", 300), columnHeader16 = Oszlop("Lejárat", 120));
             listView_szerk_lejarat_ido.MouseDown += listView_szerk_lejarat_ido_MouseDown;
-            groupBox9 = Tesz(p, new GroupBox(), 470, 10, 450, 770, "Új lejárat");
+            groupBox9 = Tesz(p, new GroupBox(), 470, 10, 450, 750, "Új lejárat");
             listView_szerk_lejarat_nevek = Lista(groupBox9, 10, 20, 430, 600, columnHeader27 = Oszlop("Termék (kattintás: kiválaszt)", 300), columnHeader28 = Oszlop("Ár", 100));
             listView_szerk_lejarat_nevek.MouseDown += listView_szerk_lejarat_nevek_MouseDown;
             label73 = Felirat(groupBox9, "Termék:", 10, 633);
@@ -394,7 +394,7 @@ namespace adatbazis
             label77 = Felirat(groupBox32, "Vásárló:", 850, 28);
             textBox_m_vasarlo = Tesz(groupBox32, new TextBox(), 910, 25, 180, 20, null);
             button_mozgasok_mehet = Gomb(groupBox32, "Keresés", 1105, 20, 120, 30, button10_Click);
-            listView_szerk_mozgasok = Lista(p, 10, 80, 700, 700, columnHeader22 = Oszlop("Típus", 140), columnHeader23 = Oszlop("Dátum", 170),
+            listView_szerk_mozgasok = Lista(p, 10, 80, 700, 680, columnHeader22 = Oszlop("Típus", 140), columnHeader23 = Oszlop("Dátum", 170),
                 columnHeader24 = Oszlop("Vásárló / raktár", 360));
             listView_szerk_mozgasok.ColumnClick += listView_szerk_mozgasok_ColumnClick;
             listView_szerk_mozgasok.MouseDown += listView_szerk_mozgasok_MouseDown;
@@ -409,7 +409,7 @@ namespace adatbazis
             label_mozgasok_raktarba = Felirat(p, "-", 830, 158);
             richTextBox_mozgasok_comment = Tesz(p, new RichTextBox(), 725, 185, 525, 80, null);
             richTextBox_mozgasok_comment.ReadOnly = true;
-            lv_szamlazando = Lista(p, 725, 275, 525, 505, columnHeader29 = Oszlop("Árukód", 100), columnHeader30 = Oszlop("Db", 60), columnHeader31 = Oszlop("Név", 340));
+            lv_szamlazando = Lista(p, 725, 275, 525, 485, columnHeader29 = Oszlop("Árukód", 100), columnHeader30 = Oszlop("Db", 60), columnHeader31 = Oszlop("Név", 340));
 
             p = tabPage_RendelésSzöveg;
             Felirat(p, "A rendelés eleje:", 10, 10);
@@ -516,7 +516,7 @@ namespace adatbazis
 
         static RadioButton Radio(Control hova, string szoveg, int x, int y)
         {
-            return Tesz(hova, new RadioButton(), x, y, 360, 24, szoveg);
+            return Tesz(hova, new RadioButton(), x, y, Math.Min(360, hova.Width - x - 10), 24, szoveg);
         }
 
         static ComboBox Lenyilo()
