@@ -214,9 +214,9 @@ namespace adatbazis
         public void torles(Object sender, EventArgs e)
         {
             Mozgas m = (Mozgas)(((MenuItem)sender).GetContextMenu()).Tag;
-            // Deletion needs the creator or an admin; the menu is disposed and the form reset
-            // either way.
-            if (user == m.creator || DemandAdmin())
+            // Deletion needs the creator (matched by user name, as the menu checks it) or an
+            // admin; the menu is disposed and the form reset either way.
+            if (user.usernev == m.creator.usernev || DemandAdmin())
                 m.Delete(db);
             ((MenuItem)sender).GetContextMenu().Dispose();
             // All cached tables are reloaded after the delete before the movement list is
