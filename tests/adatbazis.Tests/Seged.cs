@@ -72,6 +72,7 @@ namespace adatbazis.Tests
 
         static Timer idozito;
         static Action<Form> kezelo;
+        static bool fut;
 
         /// <summary>
         /// Modális ablakok megválaszolása: minden üzenetablakot leír (Uzenetek) és OK-val bezár,
@@ -96,7 +97,12 @@ namespace adatbazis.Tests
                         Uzenetek.Add((string)szoveg.GetValue(f));
                         f.DialogResult = DialogResult.OK;
                     }
-                    else if (kezelo != null) kezelo(f);
+                    else if (kezelo != null && !fut)
+                    {
+                        // Később, a tick után fut, hogy az általa nyitott ablakot is meg lehessen válaszolni.
+                        fut = true;
+                        f.BeginInvoke((MethodInvoker)delegate { try { kezelo(f); } finally { fut = false; } });
+                    }
                 }
             };
             idozito.Start();
