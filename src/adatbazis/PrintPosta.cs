@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 
@@ -26,7 +27,8 @@ namespace adatbazis
         /// </summary>
         public void Piros(PrintPageEventArgs e, Mozgas m)
         {
-            int x = e.PageBounds.Width - 560;
+            // A lap szélessége a két margóval (Mono fekvő lapon a PageBounds-ot nem fordítja el).
+            int x = e.MarginBounds.Left + e.MarginBounds.Right - 560;
             Vasarlo v = m.vasarlo;
             Irj(e, f, x, 60, "Utánvételi összeg:");
             Irj(e, nagy, x + 200, 52, m.kosar.TotalValueToString() + " Ft");
@@ -66,7 +68,7 @@ namespace adatbazis
         /// </summary>
         public void Boritek(PrintPageEventArgs e, Mozgas m, string hova)
         {
-            int x = (hova == "jobb" ? e.PageBounds.Width / 2 + 80 : 80);
+            int x = (hova == "jobb" ? (e.MarginBounds.Left + e.MarginBounds.Right) / 2 + 80 : 80);
             Vasarlo v = m.vasarlo;
             Irj(e, f, x, 300, "Utánvéttel: " + m.kosar.TotalValueToString() + " Ft");
             Irj(e, nagy, x, 350, v.nev, v.posta.varos, v.posta.cim, v.posta.iranyitoszam);
@@ -78,13 +80,30 @@ namespace adatbazis
         /// egységgel és 0,72-es nagyítással a kettő egyezik, a rajz marad század hüvelykben. Csak
         /// ennek a lapnak üres a VisibleClipBounds-a (előnézeten, képen nem). Utána a
         /// Font.GetHeight(Graphics) pontot ad, ezért a sormagasság GetHeight(100).
+        /// Mono előnézeti ablakának nyomtató gombja csak kiírja, hogy "do print here": előnézet
+        /// rajzolásakor a nyitott előnézetek gombja kinyomtatja a dokumentumukat.
         /// </summary>
         internal static void MonoJavitas(PrintPageEventArgs e)
         {
-            if (!e.Graphics.VisibleClipBounds.IsEmpty) return;
-            e.Graphics.PageUnit = GraphicsUnit.Point;
-            e.Graphics.ResetTransform();
-            e.Graphics.ScaleTransform(0.72f, 0.72f);
+            if (Type.GetType("Mono.Runtime") == null) return;
+            if (e.Graphics.VisibleClipBounds.IsEmpty)
+            {
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                e.Graphics.ResetTransform();
+                e.Graphics.ScaleTransform(0.72f, 0.72f);
+                return;
+            }
+            foreach (PrintPreviewDialog pd in Application.OpenForms.OfType<PrintPreviewDialog>())
+                foreach (ToolBar tb in pd.Controls.OfType<ToolBar>().Where(t => t.Tag == null))
+                {
+                    tb.Tag = pd;
+                    tb.ButtonClick += (s, a) =>
+                    {
+                        if (!(a.Button.Tag is int) || (int)a.Button.Tag != 0) return;
+                        pd.Document.PrintController = new StandardPrintController();
+                        pd.Document.Print();
+                    };
+                }
         }
 
         /// <summary>
