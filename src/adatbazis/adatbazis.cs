@@ -276,6 +276,7 @@ namespace adatbazis
                 {
                     DoUpload();
                     lastUpload = DateTime.Now;
+                    forced = false;
                 }
             }
             else
