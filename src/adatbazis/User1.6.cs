@@ -127,6 +127,7 @@ namespace adatbazis
         {
             UpdateData u = new UpdateData(db);
             u.GetReal();
+            reset_all();
         }
 
 
