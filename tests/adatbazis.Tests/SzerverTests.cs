@@ -18,12 +18,14 @@ namespace adatbazis.Tests
     {
         string szerver = Path.Combine(Path.GetTempPath(), "ftp-" + Guid.NewGuid().ToString("N"));
         Process ftp;
+        string cim;
 
         public SzerverTests()
         {
             Directory.CreateDirectory(Path.Combine(szerver, "rendelesek"));
             int port = SzabadPort();
-            Beallit("ftp://127.0.0.1:" + port + "/");
+            cim = "ftp://127.0.0.1:" + port + "/";
+            Beallit(cim);
             ProcessStartInfo psi = new ProcessStartInfo("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -w -p " + port + " -d " + szerver);
             psi.UseShellExecute = false;
             psi.RedirectStandardError = true;
@@ -143,6 +145,26 @@ namespace adatbazis.Tests
             File.WriteAllText(Path.Combine(szerver, "adatbazis.exe"), "uj");
             new Update();
             Assert.False(File.Exists(typeof(Update).Assembly.Location + ".old"));
+        }
+
+        [Fact]
+        public void Update_ujabb_valtozatot_letolti_es_feltoltes_nelkul_kilep()
+        {
+            File.WriteAllText(Path.Combine(szerver, "version.txt"), "99.0\n");
+            File.WriteAllText(Path.Combine(szerver, "adatbazis.exe"), "uj valtozat");
+            string mappa = Seged.UjMappa();
+            File.Delete(Path.Combine(mappa, "test.txt"));
+            string exe = Path.Combine(mappa, "adatbazis.exe");
+            File.Copy(typeof(Update).Assembly.Location, exe);
+            File.WriteAllText(exe + ".config", "<configuration><appSettings><add key=\"KozpontiSzerver\" value=\"" + cim + "\" /></appSettings></configuration>");
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "adatbazis.exe");
+            psi.WorkingDirectory = mappa;
+            psi.UseShellExecute = false;
+            Process program = Process.Start(psi);
+            if (!program.WaitForExit(30000)) program.Kill();
+            Assert.Equal("uj valtozat", File.ReadAllText(exe));
+            Assert.True(File.Exists(exe + ".old"));
+            Assert.False(Van("cucc.zip"));
         }
 
         [Fact]
