@@ -84,6 +84,7 @@ namespace adatbazis
                     string biz = m["raktarbol"].ToString();
                     string datum = DateTime.Parse(m["datum"].ToString()).ToString();
                     string comment = ds.Tables["mozgasok"].Columns.Contains("comment") ? m["comment"].ToString() : "";
+                    // Csak ellenőrzés: a hibás fájl (rossz dátum, nem szám darab) a szerveren marad.
                     foreach (DataRow t in ds.Tables["tetelek"].Rows)
                         Convert.ToInt32(t["darab"].ToString());
                     Ftp(fajl, WebRequestMethods.Ftp.DeleteFile, null);
