@@ -57,7 +57,9 @@ namespace adatbazis.Tests
 
         static void Lap(User1 w, string lap)
         {
-            M<TabControl>(w, "tabControl_arumozgas").SelectedTab = M<TabPage>(w, lap);
+            TabControl tc = M<TabControl>(w, "tabControl_arumozgas");
+            tc.Handle.ToString(); // Monón ablak nélkül nem jön SelectedIndexChanged
+            tc.SelectedTab = M<TabPage>(w, lap);
         }
 
         /// <summary>Kattintás az árlista egy sorára a megadott darabszámmal.</summary>
@@ -329,6 +331,16 @@ namespace adatbazis.Tests
             Kosarba(w, "Csepp", 1);
             Kosarba(w, "Krem", 1);
             Assert.Equal("5.000,-", M<Label>(w, "label_eladas_total").Text);
+            // Bizományosi akció: csak a bizományos lapon érvényes.
+            Seged.Hiv(w, "reset_mozgas");
+            Kijelol(w, "lV_szakc_aruk", "Csepp", "lV_szakc_aruk_MouseClick");
+            M<CheckBox>(w, "checkBox_szerk_akc_bizomanyosar").Checked = true;
+            M<TextBox>(w, "textB_szakc_price").Text = "1500";
+            Seged.Hiv(w, "button3_Click", null, EventArgs.Empty);
+            Kosarba(w, "Csepp", 2);
+            Assert.Equal("4.000,-", M<Label>(w, "label_eladas_total").Text);
+            Lap(w, "tabPage_bizomanyo");
+            Assert.Equal("3.000,-", M<Label>(w, "label_eladas_total").Text);
         }
 
         [Fact]
