@@ -172,6 +172,18 @@ namespace adatbazis.Tests
             Seged.Hiv(w, "postaVissza_fizetve_button_Click", null, EventArgs.Empty);
             Assert.Equal(0, Db(w, "3043", "Csepp"));
             Assert.Equal(2, Db(w, "3042", "Csepp"));
+            // Egy másik csomagot nem vettek át: vissza a polcra.
+            Seged.Hiv(w, "reset_mozgas");
+            Kosarba(w, "Krem", 3);
+            nev.Text = "Valaki"; // kiválasztott vevő nélkül: névtelen a listában
+            Ment(w);
+            Seged.Hiv(w, "reset_posta_vissza");
+            Kijelol(w, "postaVissza_elkuldottek_lv", "", "postaVissza_elkuldottek_lv_MouseClick");
+            Kijelol(w, "postaVissza_kivalasztottak_lv", "", "postaVissza_kivalasztottak_lv_MouseClick");
+            Assert.Empty(Lv(w, "postaVissza_kivalasztottak_lv").Items);
+            Kijelol(w, "postaVissza_elkuldottek_lv", "", "postaVissza_elkuldottek_lv_MouseClick");
+            Seged.Hiv(w, "postaVissza_nemvettekat_button_Click", null, EventArgs.Empty);
+            Assert.Equal(9, Db(w, "3041", "Krem"));
         }
 
         [Fact]
