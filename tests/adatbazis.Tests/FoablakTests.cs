@@ -57,7 +57,9 @@ namespace adatbazis.Tests
 
         static void Lap(User1 w, string lap)
         {
-            M<TabControl>(w, "tabControl_arumozgas").SelectedTab = M<TabPage>(w, lap);
+            TabControl tc = M<TabControl>(w, "tabControl_arumozgas");
+            tc.Handle.ToString(); // Monón ablak nélkül nem jön SelectedIndexChanged
+            tc.SelectedTab = M<TabPage>(w, lap);
         }
 
         /// <summary>Kattintás az árlista egy sorára a megadott darabszámmal.</summary>
@@ -170,6 +172,18 @@ namespace adatbazis.Tests
             Seged.Hiv(w, "postaVissza_fizetve_button_Click", null, EventArgs.Empty);
             Assert.Equal(0, Db(w, "3043", "Csepp"));
             Assert.Equal(2, Db(w, "3042", "Csepp"));
+            // Egy másik csomagot nem vettek át: vissza a polcra.
+            Seged.Hiv(w, "reset_mozgas");
+            Kosarba(w, "Krem", 3);
+            nev.Text = "Valaki"; // kiválasztott vevő nélkül: névtelen a listában
+            Ment(w);
+            Seged.Hiv(w, "reset_posta_vissza");
+            Kijelol(w, "postaVissza_elkuldottek_lv", "", "postaVissza_elkuldottek_lv_MouseClick");
+            Kijelol(w, "postaVissza_kivalasztottak_lv", "", "postaVissza_kivalasztottak_lv_MouseClick");
+            Assert.Empty(Lv(w, "postaVissza_kivalasztottak_lv").Items);
+            Kijelol(w, "postaVissza_elkuldottek_lv", "", "postaVissza_elkuldottek_lv_MouseClick");
+            Seged.Hiv(w, "postaVissza_nemvettekat_button_Click", null, EventArgs.Empty);
+            Assert.Equal(9, Db(w, "3041", "Krem"));
         }
 
         [Fact]
@@ -329,6 +343,16 @@ namespace adatbazis.Tests
             Kosarba(w, "Csepp", 1);
             Kosarba(w, "Krem", 1);
             Assert.Equal("5.000,-", M<Label>(w, "label_eladas_total").Text);
+            // Bizományosi akció: csak a bizományos lapon érvényes.
+            Seged.Hiv(w, "reset_mozgas");
+            Kijelol(w, "lV_szakc_aruk", "Csepp", "lV_szakc_aruk_MouseClick");
+            M<CheckBox>(w, "checkBox_szerk_akc_bizomanyosar").Checked = true;
+            M<TextBox>(w, "textB_szakc_price").Text = "1500";
+            Seged.Hiv(w, "button3_Click", null, EventArgs.Empty);
+            Kosarba(w, "Csepp", 2);
+            Assert.Equal("4.000,-", M<Label>(w, "label_eladas_total").Text);
+            Lap(w, "tabPage_bizomanyo");
+            Assert.Equal("3.000,-", M<Label>(w, "label_eladas_total").Text);
         }
 
         [Fact]
