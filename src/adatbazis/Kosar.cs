@@ -868,8 +868,8 @@ namespace adatbazis
                     }
                 }
             Kosar fo = new Kosar();
-            // fo is discarded, and the basket is returned as it was.
             SplitbySource(fo, new Kosar());
+            kosar = fo.kosar;
             return this;
         }
 
