@@ -56,7 +56,7 @@ namespace adatbazis
         private void Frissit()
         {
             kartyak = new Dictionary<string, List<Mozgas>>();
-            foreach (DataRow dr in db.dataSet.Tables["mozgasok"].Select("raktarba = '3042'", "datum"))
+            foreach (DataRow dr in db.dataSet.Tables["mozgasok"].Select("raktarba = '3042'"))
             {
                 DateTime d = (DateTime)dr["datum"];
                 if (dr["szamlaraktar"].ToString() == "x" || d.Month != DateTime.Now.Month || d.Year != DateTime.Now.Year)
