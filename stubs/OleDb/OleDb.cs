@@ -15,7 +15,7 @@ using System.Text.RegularExpressions;
 
 namespace System.Data.OleDb
 {
-    public enum OleDbType { Integer = 3, VarWChar = 202 }
+    public enum OleDbType { Integer = 3 }
 
     public static class OleDbSchemaGuid
     {
