@@ -19,14 +19,14 @@ namespace adatbazis.Tests
             User1 ablak = new User1();
             new LoginInfo { usernev = "pista", realnev = "Kiss Pista", tipus = "User", passMD5 = Jelszo("pista", "9") }.Save(ablak.db);
             int probalt = 0;
-            Seged.Valaszolo(f =>
+            using (Seged.Valaszolo(f =>
             {
                 if (!(f is Login) || probalt == jelszavak.Length) return;
                 Seged.Mezo<TextBox>(f, "textBox_usernev").Text = usernev;
                 Seged.Mezo<TextBox>(f, "textBox_jelszo").Text = jelszavak[probalt++];
                 Seged.Hiv(f, "button_ok_Click", null, EventArgs.Empty);
-            });
-            Seged.Hiv(ablak, "User1_Load", null, EventArgs.Empty);
+            }))
+                Seged.Hiv(ablak, "User1_Load", null, EventArgs.Empty);
             return ablak;
         }
 
@@ -66,11 +66,13 @@ namespace adatbazis.Tests
             User1 ablak = Seged.Ablak("admin");
             Csomag alma = AdatTests.Termek(ablak.db, "100", "Alma", 1000, 10), korte = AdatTests.Termek(ablak.db, "200", "Körte", 500, 10);
             new Lejarat("", korte, DateTime.Today.AddDays(200).ToString()).Save(ablak.db);
-            Seged.Valaszolo(null);
-            ablak.Alerts();
-            Assert.Empty(Seged.Uzenetek);
-            new Lejarat("", alma, DateTime.Today.AddDays(60).ToString()).Save(ablak.db);
-            ablak.Alerts();
+            using (Seged.Valaszolo(null))
+            {
+                ablak.Alerts();
+                Assert.Empty(Seged.Uzenetek);
+                new Lejarat("", alma, DateTime.Today.AddDays(60).ToString()).Save(ablak.db);
+                ablak.Alerts();
+            }
             string uzenet = Assert.Single(Seged.Uzenetek);
             Assert.Contains("Alma", uzenet);
             Assert.DoesNotContain("Körte", uzenet);

@@ -70,21 +70,16 @@ namespace adatbazis.Tests
         /// </summary>
         public static List<string> Uzenetek = new List<string>();
 
-        static Timer idozito;
-        static Action<Form> kezelo;
-        static bool fut;
-
         /// <summary>
-        /// Modális ablakok megválaszolása: minden üzenetablakot leír (Uzenetek) és OK-val bezár,
-        /// minden más modális ablakot a kezelonek ad (az tölti ki, zárja be). Egy modális ablak
-        /// üzenethurkában fut, 100 ms-onként.
+        /// Modális ablakok megválaszolása, amíg a visszaadott időzítő él (using): minden
+        /// üzenetablakot leír (Uzenetek) és OK-val bezár, minden más modális ablakot a kezelonek
+        /// ad (az tölti ki, zárja be). Egy modális ablak üzenethurkában fut, 100 ms-onként.
         /// </summary>
-        public static void Valaszolo(Action<Form> dialogKezelo)
+        public static IDisposable Valaszolo(Action<Form> kezelo)
         {
             Uzenetek.Clear();
-            kezelo = dialogKezelo;
-            if (idozito != null) return;
-            idozito = new Timer();
+            bool fut = false;
+            Timer idozito = new Timer();
             idozito.Interval = 100;
             idozito.Tick += delegate
             {
@@ -106,6 +101,7 @@ namespace adatbazis.Tests
                 }
             };
             idozito.Start();
+            return idozito;
         }
 
         public static OleDbAdatbazis UjDb()
