@@ -34,7 +34,7 @@ namespace adatbazis
             Irj(e, nagy, x + 200, 52, m.kosar.TotalValueToString() + " Ft");
             Irj(e, f, x, 120, "Befizető:", v.nev, v.posta.iranyitoszam + " " + v.posta.varos, v.posta.cim);
             if (m.bizomanyos != null)
-                Irj(e, f, x, 240, "Címzett:", m.bizomanyos.raktarnev, m.bizomanyos.iranyitoszam + " " + m.bizomanyos.varos, m.bizomanyos.cim);
+                Irj(e, f, x, 240, "Címzett:", m.bizomanyos.raktarnev, (m.bizomanyos.iranyitoszam + " " + m.bizomanyos.varos).Trim(), m.bizomanyos.cim);
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace adatbazis
 
         private string Cim(string nev, string iranyitoszam, string varos, string cim)
         {
-            return Environment.NewLine + nev + Environment.NewLine + iranyitoszam + " " + varos + Environment.NewLine + cim;
+            return Environment.NewLine + nev + Environment.NewLine + (iranyitoszam + " " + varos).Trim() + Environment.NewLine + cim;
         }
 
         /// <summary>

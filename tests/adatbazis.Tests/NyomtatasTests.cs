@@ -55,32 +55,19 @@ namespace adatbazis.Tests
             return x1 < 0 ? Rectangle.Empty : Rectangle.FromLTRB(x0, y0, x1 + 1, y1 + 1);
         }
 
-        /// <summary>Futtatja a munkát; a közben nyíló modális ablakokat bezárja (a betűtípus-ablakban
-        /// a méretet 20-ra állítja és OK), az üzenetek szövegét visszaadja.</summary>
+        /// <summary>Futtatja a munkát a Seged.Valaszolo-val; a betűtípus-ablakban a méretet 20-ra
+        /// állítja és OK. Az üzenetek szövegét adja.</summary>
         static List<string> Ablakokkal(Action munka)
         {
-            List<string> szovegek = new List<string>();
-            Timer t = new Timer();
-            t.Interval = 100;
-            t.Tick += delegate
+            using (Seged.Valaszolo(f =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                {
-                    ListBox meret = f.Controls.OfType<ListBox>().FirstOrDefault(l => l.FindStringExact("20") >= 0);
-                    if (meret != null)
-                    {
-                        meret.SelectedIndex = meret.FindStringExact("20");
-                        f.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
-                        continue;
-                    }
-                    FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    szovegek.Add(fi != null ? (string)fi.GetValue(f) : f.GetType().Name);
-                    f.Close();
-                }
-            };
-            t.Start();
-            try { munka(); } finally { t.Stop(); t.Dispose(); }
-            return szovegek;
+                ListBox meret = f.Controls.OfType<ListBox>().FirstOrDefault(l => l.FindStringExact("20") >= 0);
+                if (meret == null) { f.Close(); return; }
+                meret.SelectedIndex = meret.FindStringExact("20");
+                f.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            }))
+                munka();
+            return new List<string>(Seged.Uzenetek);
         }
 
         static Csomag Termek(OleDbAdatbazis db, int i, string valid)
@@ -261,8 +248,6 @@ namespace adatbazis.Tests
         public void Leltar_pontos_idovel_vagy_napra_es_rendeles_a_vagolapon()
         {
             User1 w = Seged.Ablak("admin");
-            // OleDb nélkül (a csere még nincs a programban) az OleDbConnection véglegesítője leállítaná a futást.
-            if (typeof(User1).Assembly.GetType("System.Data.OleDb.OleDbConnection") == null) return;
             Termek(w.db, 1, "0"); Termek(w.db, 2, "1");
             new Config().Set(w.db, "RendelesEleje", "", "Kedves Pest!");
             Mozgas(w.db, "Feltöltés", "3000", "3041", null, DateTime.Today.AddHours(8), "admin", 20);
