@@ -75,14 +75,14 @@ namespace adatbazis {
 		public static Process Multitest() 
         {
             Process currentProcess = Process.GetCurrentProcess();
-            Process[] processes = Process.GetProcessesByName(currentProcess.ProcessName);
+            Process[] processes = MyApi.Tarsak(currentProcess);
             foreach (Process process in processes) 
             {
             	// Without the Id check the process would match itself and always kill itself.
-            	// Reading MainModule of a process that cannot be inspected throws, which would
-            	// stop start-up here.
+            	// Reading the program file of a process that cannot be inspected throws, which
+            	// would stop start-up here.
             	if (process.Id != currentProcess.Id) 
-                    if (process.MainModule.FileName == currentProcess.MainModule.FileName) 
+                    if (MyApi.Program(process) == MyApi.Program(currentProcess)) 
                     {
                         MyApi.SetForegroundWindow(process.MainWindowHandle);
                         // Runs inside the constructor, so a second copy exits before the form is

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -76,6 +77,38 @@ namespace adatbazis.Tests
             string uzenet = Assert.Single(Seged.Uzenetek);
             Assert.Contains("Alma", uzenet);
             Assert.DoesNotContain("Körte", uzenet);
+        }
+    
+
+        static Process Program(string mappa)
+        {
+            if (!File.Exists(Path.Combine(mappa, "adatbazis.exe")))
+                File.Copy(typeof(User1).Assembly.Location, Path.Combine(mappa, "adatbazis.exe"));
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "adatbazis.exe");
+            psi.WorkingDirectory = mappa;
+            psi.UseShellExecute = false;
+            return Process.Start(psi);
+        }
+
+        [Fact]
+        public void Masodik_peldany_ugyanabbol_a_mappabol_kilep_masikbol_fut()
+        {
+            string mappa = Seged.UjMappa();
+            Process elso = Program(mappa), masodik = null, masikmappabol = null;
+            try
+            {
+                System.Threading.Thread.Sleep(5000);
+                masodik = Program(mappa);
+                Assert.True(masodik.WaitForExit(20000));
+                masikmappabol = Program(Seged.UjMappa());
+                Assert.False(masikmappabol.WaitForExit(5000));
+                Assert.False(elso.HasExited);
+            }
+            finally
+            {
+                foreach (Process p in new[] { elso, masodik, masikmappabol })
+                    if (p != null && !p.HasExited) p.Kill();
+            }
         }
     }
 }
