@@ -16,6 +16,8 @@ namespace adatbazis
             Application.SetCompatibleTextRenderingDefault(false);
             User1 mainform = new User1();
             mainform.loading.Show();
+            // Az üzenetek feldolgozása rajzolja ki, mielőtt a User1_Load (frissítés, rendelések) fut.
+            Application.DoEvents();
             mainform.loading.Refresh();
             Application.Run(mainform);
         }
