@@ -38,7 +38,8 @@ namespace adatbazis
             toolStripButton1 = new ToolStripButton("Képernyőkép", null, toolStripButton1_Click_1);
             toolStripButton1.DisplayStyle = ToolStripItemDisplayStyle.Text;
             toolStripButton1.ToolTipText = "Képernyőkép és megjegyzés a fejlesztőnek";
-            toolStrip1 = new ToolStrip(toolStripButton1);
+            toolStrip1 = new ToolStrip();
+            toolStrip1.Items.Add(toolStripButton1);
 
             tabControl_main = new TabControl();
             tabControl_main.Dock = DockStyle.Fill;
