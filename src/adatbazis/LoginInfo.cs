@@ -107,7 +107,7 @@ namespace adatbazis
         private List<PostaDij> LoadSavok(OleDbAdatbazis db, string nev)
         {
             List<PostaDij> lista = new List<PostaDij>();
-            foreach (DataRow dr in db.dataSet.Tables["config"].Select("nev = '" + nev + "'"))
+            foreach (DataRow dr in db.dataSet.Tables["config"].Select("nev = '" + CsomagSorterCustom.EscapeFilter(nev) + "'"))
             {
                 PostaDij pd = new PostaDij();
                 pd.nev = nev;
