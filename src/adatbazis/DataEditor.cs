@@ -1,0 +1,50 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace adatbazis
+{
+    /// <summary>
+    /// Tesztelés: az adatbázis bármely táblája rácsban szerkeszthető, a Mentés kiírja.
+    /// </summary>
+    public class DataEditor : Form
+    {
+        OleDbAdatbazis db;
+        ComboBox comboBox_tabla = new ComboBox();
+        DataGridView dataGridView1 = new DataGridView();
+
+        public DataEditor(OleDbAdatbazis db)
+        {
+            this.db = db;
+            Text = "Adatok szerkesztése";
+            StartPosition = FormStartPosition.CenterScreen;
+            ClientSize = new Size(900, 600);
+            comboBox_tabla.DropDownStyle = ComboBoxStyle.DropDownList;
+            comboBox_tabla.SetBounds(12, 12, 250, 20);
+            foreach (DataTable t in db.dataSet.Tables)
+                comboBox_tabla.Items.Add(t.TableName);
+            comboBox_tabla.SelectedIndexChanged += new EventHandler(comboBox_tabla_SelectedIndexChanged);
+            Button button_ment = new Button();
+            button_ment.Text = "Mentés";
+            button_ment.SetBounds(270, 9, 90, 28);
+            button_ment.Click += new EventHandler(button_ment_Click);
+            dataGridView1.SetBounds(12, 45, 876, 543);
+            dataGridView1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            Controls.AddRange(new Control[] { comboBox_tabla, button_ment, dataGridView1 });
+        }
+
+        private void comboBox_tabla_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            dataGridView1.DataSource = db.dataSet.Tables[comboBox_tabla.Text];
+        }
+
+        private void button_ment_Click(object sender, EventArgs e)
+        {
+            // A félbehagyott sor szerkesztését is lezárja, hogy a mentésbe bekerüljön.
+            dataGridView1.EndEdit();
+            if (dataGridView1.DataSource != null) BindingContext[dataGridView1.DataSource].EndCurrentEdit();
+            db.UpdateAllWT();
+        }
+    }
+}
