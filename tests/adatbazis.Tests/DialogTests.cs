@@ -1,0 +1,131 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using adatbazis;
+using Xunit;
+
+namespace adatbazis.Tests
+{
+    public class DialogTests
+    {
+        // Friss adatmappa munkakönyvtárként (a test.txt miatt nincs feltöltés), benne a db.
+        static OleDbAdatbazis Db()
+        {
+            Environment.CurrentDirectory = Seged.UjMappa();
+            return new OleDbAdatbazis("cucc.db");
+        }
+
+        // Megvárja, hogy az UpdateAllWT szála kiírja a cucc.db-t.
+        static void Var(OleDbAdatbazis db)
+        {
+            Thread t = Seged.Mezo<Thread>(db, "UpdateThread");
+            if (t != null) t.Join();
+        }
+
+        [Fact]
+        public void Uj_vasarlo_postacimmel_es_klubbal_mentodik_es_a_posta_keresesbol_megtalalhato()
+        {
+            OleDbAdatbazis db = Db();
+            Vasarlo v = new Vasarlo();
+            v.posta.varos = "Szeged";
+            VasarloEdit ve = new VasarloEdit(db, v);
+            Seged.Mezo<TextBox>(ve, "textBox_nev").Text = "Kiss Anna";
+            Seged.Mezo<TextBox>(ve, "textBox_cim").Text = "Fő utca 1.";
+            Seged.Mezo<TextBox>(ve, "textBox_lejar").Text = "2030.05";
+            Seged.Hiv(ve, "button_ok_Click", null, EventArgs.Empty);
+            Assert.Equal(DialogResult.OK, ve.DialogResult);
+            Var(db);
+            db = new OleDbAdatbazis("cucc.db");
+            DataRow p = db.dataSet.Tables["posta"].Select("varos = 'Szeged'")[0];
+            Vasarlo talalt = new Postainfo().Load(db, p["kod"].ToString()).vasarlo(db);
+            Assert.Equal("Kiss Anna", talalt.nev);
+            Assert.Equal("Fő utca 1.", talalt.posta.cim);
+            Assert.Equal("3040", talalt.homeclub.raktarkod);
+            Assert.Equal(((Vasarlo)ve.Tag).kod, talalt.kod);
+        }
+
+        [Fact]
+        public void Nev_es_kartyaszam_nelkuli_vasarlo_nem_mentodik()
+        {
+            OleDbAdatbazis db = Db();
+            Vasarlo v = new Vasarlo();
+            v.posta.cim = "Fő utca 1.";
+            VasarloEdit ve = new VasarloEdit(db, v);
+            Seged.Hiv(ve, "button_ok_Click", null, EventArgs.Empty);
+            Assert.Equal(DialogResult.None, ve.DialogResult);
+            Assert.Equal(0, db.dataSet.Tables["vasarlo"].Rows.Count);
+            Assert.Equal(0, db.dataSet.Tables["posta"].Rows.Count);
+            Assert.Equal("", v.kod);
+        }
+
+        [Fact]
+        public void Arkorrekcio_a_beirt_osszeget_adja()
+        {
+            Csomag cs = new Csomag();
+            cs.csomagnev = "Kedvezmény";
+            Arkorrekcio ak = new Arkorrekcio(cs);
+            Seged.Mezo<NumericUpDown>(ak, "numericUpDown_osszeg").Value = 750;
+            Seged.Hiv(ak, "button_ok_Click", null, EventArgs.Empty);
+            Assert.Equal(DialogResult.OK, ak.DialogResult);
+            Assert.Equal(750, (int)ak.Tag);
+        }
+
+        [Fact]
+        public void Euro_arfolyam_ujrainditas_utan_is_megvan_es_a_visszajaro_azzal_szamol()
+        {
+            OleDbAdatbazis db = Db();
+            Euro eu = new Euro(db);
+            Seged.Mezo<TextBox>(eu, "textBox_arfolyam").Text = "400";
+            Seged.Hiv(eu, "button_ok_Click", null, EventArgs.Empty);
+            Var(db);
+            db = new OleDbAdatbazis("cucc.db");
+            Assert.Equal("400", Seged.Mezo<TextBox>(new Euro(db), "textBox_arfolyam").Text);
+            string s = new Visszajáró(db, 4500).Controls[0].Text;
+            Assert.StartsWith(new PenzValto(4500).Visszajaro(), s);
+            Assert.EndsWith("11" + System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + "25 €", s);
+        }
+
+        [Fact]
+        public void Adatszerkeszto_a_modositott_sort_elmenti()
+        {
+            OleDbAdatbazis db = Db();
+            DataEditor de = new DataEditor(db);
+            de.Show();
+            Seged.Mezo<ComboBox>(de, "comboBox_tabla").SelectedItem = "config";
+            Seged.Mezo<DataGridView>(de, "dataGridView1").Rows[0].Cells["ertek"].Value = "módosítva";
+            Seged.Hiv(de, "button_ment_Click", null, EventArgs.Empty);
+            de.Close();
+            Var(db);
+            Assert.Equal("módosítva", new OleDbAdatbazis("cucc.db").dataSet.Tables["config"].Rows[0]["ertek"]);
+        }
+
+        [Fact]
+        public void Kepernyokep_megjegyzese_a_kepppel_mentodik_listazhato_es_kezeltnek_jelolheto()
+        {
+            Environment.CurrentDirectory = Seged.UjMappa();
+            Directory.CreateDirectory("pics");
+            Fenykep f = new Fenykep("Teszt Elek", new Bitmap(40, 30));
+            Seged.Mezo<TextBox>(f, "textBox_comment").Text = "Nem nyomtat";
+            Seged.Mezo<CheckBox>(f, "checkBox_hiba").Checked = true;
+            Seged.Hiv(f, "button_ok_Click", null, EventArgs.Empty);
+            Assert.Single(Directory.GetFiles("pics", "*.jpg"));
+
+            Noteview nv = new Noteview();
+            nv.Show();
+            ListView lv = Seged.Mezo<ListView>(nv, "listView_notes");
+            Assert.Single(lv.Items);
+            lv.Items[0].Selected = true;
+            Seged.Hiv(nv, "listView_notes_SelectedIndexChanged", null, EventArgs.Empty);
+            Assert.Equal("Nem nyomtat", Seged.Mezo<TextBox>(nv, "textBox_comment").Text);
+            Assert.NotNull(Seged.Mezo<PictureBox>(nv, "pictureBox1").Image);
+            Seged.Hiv(nv, "button_kezelve_Click", null, EventArgs.Empty);
+            nv.Close();
+            Note n = ((System.Collections.Generic.List<Note>)new DataUpdater().Load(Path.Combine("pics", "notes")))[0];
+            Assert.True(n.Handeled && n.Fail && !n.Urgent);
+            Assert.Equal("Teszt Elek", n.UserName);
+        }
+    }
+}
