@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using System.Data;
 using System.Drawing;
 using System.IO;
@@ -23,6 +25,78 @@ namespace adatbazis.Tests
         {
             Thread t = Seged.Mezo<Thread>(db, "UpdateThread");
             if (t != null) t.Join();
+        }
+
+        // A FoablakTests segédei (Bolt: két termék 10-10 db-bal a polcon; Kosarba; Lap; Ment).
+        static object F(string nev, params object[] a)
+        {
+            return typeof(FoablakTests).GetMethod(nev, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, a);
+        }
+
+        // Futtatja a munkát; a közben nyíló modális ablakban a megadott feliratú gombra kattint.
+        static void Valasz(string gomb, Action munka)
+        {
+            Seged.Valaszolo(f => f.Controls.OfType<Button>().First(b => b.Text == gomb).PerformClick());
+            try { munka(); } finally { Seged.Valaszolo(null); }
+        }
+
+        static string Kosar(User1 w)
+        {
+            return string.Join("|", Seged.Mezo<ListView>(w, "listV_eladas_kosar").Items.Cast<ListViewItem>().Select(x => x.Text));
+        }
+
+        [Fact]
+        public void Mentetlen_kosarnal_a_kerdes_valaszai_szerint_jar_el()
+        {
+            User1 w = (User1)F("Bolt");
+            F("Lap", w, "tabPage_vasarlas");
+            F("Kosarba", w, "Csepp", 2);
+            Seged.Mezo<ComboBox>(w, "comboBox_arumozgas_vasarlas_nev").Text = "Nagy Éva";
+            F("Ment", w);
+            ContextMenu c = new ContextMenu();
+            Seged.Hiv(w, "ContextMenu_add_defaults", c, Seged.Mezo<ListView>(w, "listV_eladas_mozgasok").Items[0].Tag);
+            F("Kosarba", w, "Krem", 1);
+            string kosar = Kosar(w);
+            Valasz("Mégse", () => Seged.Hiv(w, "javitas", c.MenuItems[0], EventArgs.Empty));
+            Assert.Equal(kosar, Kosar(w));
+            Valasz("Nem", () => Seged.Hiv(w, "javitas", c.MenuItems[0], EventArgs.Empty));
+            Assert.StartsWith("2 x Csepp", Kosar(w));
+            Seged.Mezo<ComboBox>(w, "comboBox_arumozgas_vasarlas_nev").Text = "Nagy Éva";
+            TabControlCancelEventArgs e = new TabControlCancelEventArgs(Seged.Mezo<TabPage>(w, "tabPage_arumozgas"), 0, false, TabControlAction.Deselecting);
+            Valasz("Mentés és tovább", () => Seged.Hiv(w, "tabControl_main_Deselecting", null, e));
+            Assert.False(e.Cancel);
+            Assert.Equal("", Kosar(w));
+        }
+
+        [Fact]
+        public void Osszeg_nelkuli_arkorrekcio_megse_utan_a_kosar_marad()
+        {
+            User1 w = (User1)F("Bolt");
+            F("Kosarba", w, "Csepp", 1);
+            string kosar = Kosar(w);
+            MenuItem mi = new MenuItem("Kedvezmény");
+            mi.Tag = new Arlista().load_all(w.db).koltsegek.First();
+            ((Csomag)mi.Tag).mennyiseg = 0;
+            Valasz("Mégse", () => Seged.Hiv(w, "Arkorrekcio", mi, EventArgs.Empty));
+            Assert.Equal(kosar, Kosar(w));
+        }
+
+        [Fact]
+        public void Sajat_arusorrend_elmentodik_a_rendezesek_koze_kerul_es_rendezi_az_arlistat()
+        {
+            User1 w = (User1)F("Bolt");
+            CustomOrder co = new CustomOrder();
+            co.db = w.db;
+            co.mainform = w;
+            co.Show();
+            ListView lv = Seged.Mezo<ListView>(co, "listView_aruk");
+            Assert.Equal("Csepp|Krem", string.Join("|", lv.Items.Cast<ListViewItem>().Select(x => x.Text)));
+            lv.Items[1].Selected = true;
+            Seged.Hiv(co, "button_fel_Click", null, EventArgs.Empty);
+            Seged.Mezo<TextBox>(co, "textBox_nev").Text = "Pult";
+            Seged.Hiv(co, "button_ment_Click", null, EventArgs.Empty);
+            Assert.Equal("Pult", Seged.Mezo<ComboBox>(w, "eladas_arlista_sorter_comboBox").SelectedItem.ToString());
+            Assert.Contains("Krem", Seged.Mezo<ListView>(w, "listV_eladas_aruk").Items[0].Text);
         }
 
         [Fact]
