@@ -23,7 +23,7 @@ namespace adatbazis
             listView_aruk.FullRowSelect = true;
             listView_aruk.HideSelection = false;
             listView_aruk.MultiSelect = false;
-            listView_aruk.Columns.Add("Termék", 350);
+            listView_aruk.Columns.Add("Termék", 255);
             listView_aruk.SetBounds(12, 12, 280, 440);
             listView_aruk.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             Button button_fel = new Button();
