@@ -36,8 +36,15 @@ namespace adatbazis.Tests
         // Futtatja a munkát; a közben nyíló modális ablakban a megadott feliratú gombra kattint.
         static void Valasz(string gomb, Action munka)
         {
-            Seged.Valaszolo(f => f.Controls.OfType<Button>().First(b => b.Text == gomb).PerformClick());
-            try { munka(); } finally { Seged.Valaszolo(null); }
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+            t.Interval = 100;
+            t.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    if (f.Modal) f.Controls.OfType<Button>().First(b => b.Text == gomb).PerformClick();
+            };
+            t.Start();
+            try { munka(); } finally { t.Dispose(); }
         }
 
         static string Kosar(User1 w)
