@@ -36,15 +36,8 @@ namespace adatbazis.Tests
         // Futtatja a munkát; a közben nyíló modális ablakban a megadott feliratú gombra kattint.
         static void Valasz(string gomb, Action munka)
         {
-            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
-            t.Interval = 100;
-            t.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (f.Modal) f.Controls.OfType<Button>().First(b => b.Text == gomb).PerformClick();
-            };
-            t.Start();
-            try { munka(); } finally { t.Dispose(); }
+            using (Seged.Valaszolo(f => f.Controls.OfType<Button>().First(b => b.Text == gomb).PerformClick()))
+                munka();
         }
 
         static string Kosar(User1 w)

@@ -34,19 +34,9 @@ namespace adatbazis.Tests
         /// <summary>Futtatja a munkát; az üzenetablakokat OK-val bezárja, a szövegüket visszaadja.</summary>
         private static List<string> Uzenetek(Action munka)
         {
-            List<string> szovegek = new List<string>();
-            Timer t = new Timer { Interval = 100 };
-            t.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                {
-                    szovegek.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
-                    f.DialogResult = DialogResult.OK;
-                }
-            };
-            t.Start();
-            try { munka(); } finally { t.Dispose(); }
-            return szovegek;
+            using (Seged.Valaszolo(null))
+                munka();
+            return new List<string>(Seged.Uzenetek);
         }
 
         private static string Kartya(User1 w, string kartyaszam)

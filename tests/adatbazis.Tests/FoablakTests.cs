@@ -20,23 +20,9 @@ namespace adatbazis.Tests
         /// <summary>Futtatja a munkát; a közben nyíló modális ablakokat bezárja, a szövegüket visszaadja.</summary>
         static List<string> Uzenetek(Action munka)
         {
-            List<string> szovegek = new List<string>();
-            Timer t = new Timer();
-            t.Interval = 100;
-            t.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (f.Modal)
-                    {
-                        FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                        szovegek.Add(fi != null ? (string)fi.GetValue(f) : f.GetType().Name);
-                        f.DialogResult = DialogResult.Cancel;
-                        f.Close();
-                    }
-            };
-            t.Start();
-            try { munka(); } finally { t.Stop(); t.Dispose(); }
-            return szovegek;
+            using (Seged.Valaszolo(f => { Seged.Uzenetek.Add(f.GetType().Name); f.DialogResult = DialogResult.Cancel; }))
+                munka();
+            return new List<string>(Seged.Uzenetek);
         }
 
         static void Termek(User1 w, string kod, string nev, int ar)
