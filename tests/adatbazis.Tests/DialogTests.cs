@@ -69,6 +69,23 @@ namespace adatbazis.Tests
         }
 
         [Fact]
+        public void Bezaraskor_teli_kosarnal_megse_nyitva_hagy_mentes_utan_bezar()
+        {
+            User1 w = (User1)F("Bolt");
+            F("Lap", w, "tabPage_vasarlas");
+            F("Kosarba", w, "Csepp", 2);
+            FormClosingEventArgs e = new FormClosingEventArgs(CloseReason.UserClosing, false);
+            Valasz("Mégse", () => Seged.Hiv(w, "User1_FormClosing", null, e));
+            Assert.True(e.Cancel);
+            Assert.StartsWith("2 x Csepp", Kosar(w));
+            Seged.Mezo<ComboBox>(w, "comboBox_arumozgas_vasarlas_nev").Text = "Nagy Éva";
+            e = new FormClosingEventArgs(CloseReason.UserClosing, false);
+            Valasz("Mentés és kilépés", () => Seged.Hiv(w, "User1_FormClosing", null, e));
+            Assert.False(e.Cancel);
+            Assert.Single(w.db.dataSet.Tables["mozgasok"].Select("tipus = 'Vásárlás'"));
+        }
+
+        [Fact]
         public void Osszeg_nelkuli_arkorrekcio_megse_utan_a_kosar_marad()
         {
             User1 w = (User1)F("Bolt");
