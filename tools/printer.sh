@@ -3,9 +3,13 @@
 # The pages land in /var/spool/cups-pdf/ANONYMOUS (or the user's ~/PDF).
 set -e
 export PATH="$PATH:/usr/sbin:/sbin"
-if ! lpstat -r >/dev/null 2>&1; then
-    cupsd >/dev/null 2>&1 || true
-    for i in 1 2 3 4 5 6 7 8 9 10; do lpstat -r >/dev/null 2>&1 && break; sleep 1; done
+# "lpstat -r" exits with 0 either way; its words tell whether the scheduler runs.
+fut() { lpstat -r 2>/dev/null | grep -q "is running"; }
+if ! fut; then
+    mkdir -p /run/cups
+    cupsd
+    for i in $(seq 1 20); do fut && break; sleep 1; done
+    fut || { tail -n 20 /var/log/cups/error_log; exit 1; }
 fi
 # Mono draws a landscape page turned already and still sends "landscape" with the job; CUPS's
 # pstops would then turn every page after the first once more. So the PostScript goes to
