@@ -27,6 +27,7 @@ namespace adatbazis
         /// </summary>
         public void Piros(PrintPageEventArgs e, Mozgas m)
         {
+            MonoJavitas(e);
             // A lap szélessége a két margóval (Mono fekvő lapon a PageBounds-ot nem fordítja el).
             int x = e.MarginBounds.Left + e.MarginBounds.Right - 560;
             Vasarlo v = m.vasarlo;
@@ -54,6 +55,7 @@ namespace adatbazis
         /// </summary>
         public void Zold(PrintPageEventArgs e, Mozgas m, int sor)
         {
+            MonoJavitas(e);
             int y = 190 + (sor - 1) * 29;
             Vasarlo v = m.vasarlo;
             Irj(e, f, 90, y, v.nev);
@@ -68,6 +70,7 @@ namespace adatbazis
         /// </summary>
         public void Boritek(PrintPageEventArgs e, Mozgas m, string hova)
         {
+            MonoJavitas(e);
             int x = (hova == "jobb" ? (e.MarginBounds.Left + e.MarginBounds.Right) / 2 + 80 : 80);
             Vasarlo v = m.vasarlo;
             Irj(e, f, x, 300, "Utánvéttel: " + m.kosar.TotalValueToString() + " Ft");
@@ -111,7 +114,6 @@ namespace adatbazis
         /// </summary>
         private void Irj(PrintPageEventArgs e, Font font, int x, int y, params string[] sorok)
         {
-            MonoJavitas(e);
             foreach (string s in sorok)
             {
                 e.Graphics.DrawString(s, font, Brushes.Black, x, y);
