@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Data;
 using System.Drawing;
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using adatbazis;
 using Xunit;
@@ -13,20 +12,6 @@ namespace adatbazis.Tests
 {
     public class DialogTests
     {
-        // Friss adatmappa munkakönyvtárként (a test.txt miatt nincs feltöltés), benne a db.
-        static OleDbAdatbazis Db()
-        {
-            Environment.CurrentDirectory = Seged.UjMappa();
-            return new OleDbAdatbazis("cucc.db");
-        }
-
-        // Megvárja, hogy az UpdateAllWT szála kiírja a cucc.db-t.
-        static void Var(OleDbAdatbazis db)
-        {
-            Thread t = Seged.Mezo<Thread>(db, "UpdateThread");
-            if (t != null) t.Join();
-        }
-
         // A FoablakTests segédei (Bolt: két termék 10-10 db-bal a polcon; Kosarba; Lap; Ment).
         static object F(string nev, params object[] a)
         {
@@ -119,7 +104,7 @@ namespace adatbazis.Tests
         [Fact]
         public void Uj_vasarlo_postacimmel_es_klubbal_mentodik_es_a_posta_keresesbol_megtalalhato()
         {
-            OleDbAdatbazis db = Db();
+            OleDbAdatbazis db = Seged.UjDb();
             Vasarlo v = new Vasarlo();
             v.posta.varos = "Szeged";
             VasarloEdit ve = new VasarloEdit(db, v);
@@ -128,7 +113,7 @@ namespace adatbazis.Tests
             Seged.Mezo<TextBox>(ve, "textBox_lejar").Text = "2030.05";
             Seged.Hiv(ve, "button_ok_Click", null, EventArgs.Empty);
             Assert.Equal(DialogResult.OK, ve.DialogResult);
-            Var(db);
+            Seged.Var(db);
             db = new OleDbAdatbazis("cucc.db");
             DataRow p = db.dataSet.Tables["posta"].Select("varos = 'Szeged'")[0];
             Vasarlo talalt = new Postainfo().Load(db, p["kod"].ToString()).vasarlo(db);
@@ -141,7 +126,7 @@ namespace adatbazis.Tests
         [Fact]
         public void Nev_es_kartyaszam_nelkuli_vasarlo_nem_mentodik()
         {
-            OleDbAdatbazis db = Db();
+            OleDbAdatbazis db = Seged.UjDb();
             Vasarlo v = new Vasarlo();
             v.posta.cim = "Fő utca 1.";
             VasarloEdit ve = new VasarloEdit(db, v);
@@ -167,11 +152,11 @@ namespace adatbazis.Tests
         [Fact]
         public void Euro_arfolyam_ujrainditas_utan_is_megvan_es_a_visszajaro_azzal_szamol()
         {
-            OleDbAdatbazis db = Db();
+            OleDbAdatbazis db = Seged.UjDb();
             Euro eu = new Euro(db);
             Seged.Mezo<TextBox>(eu, "textBox_arfolyam").Text = "400";
             Seged.Hiv(eu, "button_ok_Click", null, EventArgs.Empty);
-            Var(db);
+            Seged.Var(db);
             db = new OleDbAdatbazis("cucc.db");
             Assert.Equal("400", Seged.Mezo<TextBox>(new Euro(db), "textBox_arfolyam").Text);
             string s = new Visszajáró(db, 4500).Controls[0].Text;
@@ -182,14 +167,14 @@ namespace adatbazis.Tests
         [Fact]
         public void Adatszerkeszto_a_modositott_sort_elmenti()
         {
-            OleDbAdatbazis db = Db();
+            OleDbAdatbazis db = Seged.UjDb();
             DataEditor de = new DataEditor(db);
             de.Show();
             Seged.Mezo<ComboBox>(de, "comboBox_tabla").SelectedItem = "config";
             Seged.Mezo<DataGridView>(de, "dataGridView1").Rows[0].Cells["ertek"].Value = "módosítva";
             Seged.Hiv(de, "button_ment_Click", null, EventArgs.Empty);
             de.Close();
-            Var(db);
+            Seged.Var(db);
             Assert.Equal("módosítva", new OleDbAdatbazis("cucc.db").dataSet.Tables["config"].Rows[0]["ertek"]);
         }
 

@@ -104,9 +104,23 @@ namespace adatbazis.Tests
             return idozito;
         }
 
+        /// <summary>
+        /// Friss adatmappa munkamappaként (ahogy a programé; a test.txt miatt nincs feltöltés),
+        /// benne a db.
+        /// </summary>
         public static OleDbAdatbazis UjDb()
         {
-            return new OleDbAdatbazis(Path.Combine(UjMappa(), "cucc.db"));
+            Environment.CurrentDirectory = UjMappa();
+            return new OleDbAdatbazis(Path.GetFullPath("cucc.db"));
+        }
+
+        /// <summary>
+        /// Megvárja, hogy az UpdateAllWT szála (és amit az utána indít) kiírja a cucc.db-t.
+        /// </summary>
+        public static void Var(OleDbAdatbazis db)
+        {
+            for (int i = 0; i < 100 && Mezo<System.Threading.Thread>(db, "UpdateThread") != null; i++)
+                System.Threading.Thread.Sleep(100);
         }
     }
 }

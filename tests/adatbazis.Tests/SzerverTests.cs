@@ -65,28 +65,13 @@ namespace adatbazis.Tests
             return File.Exists(Path.Combine(szerver, nev));
         }
 
-        /// <summary>
-        /// Friss adatmappa (munkamappa is, ahogy a programé), benne test.txt.
-        /// </summary>
-        static OleDbAdatbazis Db()
-        {
-            Environment.CurrentDirectory = Seged.UjMappa();
-            return new OleDbAdatbazis(Path.GetFullPath("cucc.db"));
-        }
-
-        static void Var(OleDbAdatbazis db)
-        {
-            for (int i = 0; i < 100 && Seged.Mezo<Thread>(db, "UpdateThread") != null; i++)
-                Thread.Sleep(100);
-        }
-
         [Fact]
         public void Mentes_feltolt_legfeljebb_otpercenkent_bezaraskor_mindig()
         {
-            OleDbAdatbazis db = Db();
+            OleDbAdatbazis db = Seged.UjDb();
             File.Delete("test.txt");
             db.UpdateAllWT_WoUpload();
-            Var(db);
+            Seged.Var(db);
             Assert.False(Van("cucc.zip"));
             db.DoUpdate();
             Assert.True(Van("cucc.zip"));
@@ -94,25 +79,25 @@ namespace adatbazis.Tests
             db.DoUpdate();
             Assert.False(Van("cucc.zip"));      // öt percen belül
             db.UpdateAllWT_WForcedUpload();
-            Var(db);
+            Seged.Var(db);
             Assert.True(Van("cucc.zip"));
             File.Delete(Path.Combine(szerver, "cucc.zip"));
             db.DoUpdate();
             Assert.False(Van("cucc.zip"));      // a kényszer csak egyszer szól
             File.WriteAllText("test.txt", "");
             db.UpdateAllWT_WForcedUpload();
-            Var(db);
+            Seged.Var(db);
             Assert.False(Van("cucc.zip"));
         }
 
         [Fact]
         public void GetReal_a_szerver_menteset_tolti_be()
         {
-            OleDbAdatbazis regi = Db();
+            OleDbAdatbazis regi = Seged.UjDb();
             File.Delete("test.txt");
             new Config().Set(regi, "Proba", "", "szerveren");
             regi.DoUpdate();
-            OleDbAdatbazis db = Db();
+            OleDbAdatbazis db = Seged.UjDb();
             new UpdateData(db).GetReal();
             Assert.Equal("szerveren", new Config().Get(db, "Proba", ""));
             Assert.Equal("szerveren", new Config().Get(new OleDbAdatbazis("cucc.db"), "Proba", ""));
@@ -121,14 +106,14 @@ namespace adatbazis.Tests
         [Fact]
         public void Rendeles_egyszer_kerul_be_keszlet_nem_valtozik()
         {
-            OleDbAdatbazis db = Db();
+            OleDbAdatbazis db = Seged.UjDb();
             File.WriteAllText(Path.Combine(szerver, "rendelesek", "r1.xml"), "<rendeles><mozgasok><raktarbol>62888</raktarbol>" +
                 "<datum>2026-12-01T09:30:00</datum><comment>Karácsonyra</comment></mozgasok>" +
                 "<tetelek><csomagkod>1</csomagkod><darab>3</darab></tetelek></rendeles>");
             File.WriteAllText(Path.Combine(szerver, "rendelesek", "hibas.xml"), "nem rendelés");
             new UpdateData(db).DoItAsServer();
             new UpdateData(db).DoItAsServer();
-            Var(db);
+            Seged.Var(db);
             List<Mozgas> r = new Listak().LoadRendelesek(db, "62888");
             Assert.Single(r);
             Assert.Equal("Karácsonyra", r[0].comment);
@@ -170,7 +155,7 @@ namespace adatbazis.Tests
         [Fact]
         public void Elerhetetlen_vagy_nema_szervernel_megy_tovabb()
         {
-            OleDbAdatbazis db = Db();
+            OleDbAdatbazis db = Seged.UjDb();
             File.Delete("test.txt");
             ftp.Kill();
             ftp.WaitForExit();
