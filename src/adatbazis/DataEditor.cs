@@ -36,14 +36,24 @@ namespace adatbazis
 
         private void comboBox_tabla_SelectedIndexChanged(object sender, EventArgs e)
         {
-            dataGridView1.DataSource = db.dataSet.Tables[comboBox_tabla.Text];
+            // A rács a tábla másolatát szerkeszti: a mentés szála AcceptChanges-szel a táblát
+            // frissíti, és a hozzá kötött rács a más szálról jövő értesítéstől összeomlana.
+            dataGridView1.DataSource = db.dataSet.Tables[comboBox_tabla.Text].Copy();
         }
 
         private void button_ment_Click(object sender, EventArgs e)
         {
             // A félbehagyott sor szerkesztését is lezárja, hogy a mentésbe bekerüljön.
             dataGridView1.EndEdit();
-            if (dataGridView1.DataSource != null) BindingContext[dataGridView1.DataSource].EndCurrentEdit();
+            DataTable masolat = dataGridView1.DataSource as DataTable;
+            if (masolat != null)
+            {
+                BindingContext[masolat].EndCurrentEdit();
+                masolat.AcceptChanges();
+                DataTable tabla = db.dataSet.Tables[masolat.TableName];
+                tabla.Clear();
+                tabla.Merge(masolat);
+            }
             db.UpdateAllWT();
         }
     }
