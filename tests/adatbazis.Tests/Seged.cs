@@ -19,8 +19,17 @@ namespace adatbazis.Tests
     /// </summary>
     public static class Seged
     {
+        /// <summary>
+        /// Az Ablak-kal nyitott főablakok adatbázisai: a "cucc.db"-t a munkamappában írják, ezért
+        /// új munkamappa előtt megvárjuk, hogy a mentő száluk végezzen.
+        /// </summary>
+        static List<OleDbAdatbazis> ablakok = new List<OleDbAdatbazis>();
+
         public static string UjMappa()
         {
+            foreach (OleDbAdatbazis db in ablakok)
+                Var(db);
+            ablakok.Clear();
             string mappa = Path.Combine(Path.GetTempPath(), "adatbazis-teszt-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(mappa);
             DataSet ds = new DataSet();
@@ -40,6 +49,7 @@ namespace adatbazis.Tests
         {
             Environment.CurrentDirectory = UjMappa();
             User1 ablak = new User1();
+            ablakok.Add(ablak.db);
             ablak.user = new LoginInfo().Load(ablak.db, usernev);
             ablak.CreateControl();
             Hiv(ablak, "reset_all");
