@@ -31,7 +31,7 @@ namespace adatbazis.Tests
             return pc.GetPreviewPageInfo().Select(p => (Bitmap)p.Image).ToList();
         }
 
-        static List<Bitmap> Lapok(PrintPageEventHandler kezelo, bool fekvo)
+        internal static List<Bitmap> Lapok(PrintPageEventHandler kezelo, bool fekvo)
         {
             PrintDocument d = new PrintDocument();
             d.DefaultPageSettings.Landscape = fekvo;
@@ -40,7 +40,7 @@ namespace adatbazis.Tests
         }
 
         /// <summary>A festett képpontok befoglalója (a színeseké, ha szines).</summary>
-        static Rectangle Tinta(Bitmap b, bool szines = false)
+        internal static Rectangle Tinta(Bitmap b, bool szines = false)
         {
             int x0 = int.MaxValue, y0 = int.MaxValue, x1 = -1, y1 = -1;
             for (int y = 0; y < b.Height; y += 2)

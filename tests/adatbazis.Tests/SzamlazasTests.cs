@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 using adatbazis;
 using Xunit;
@@ -101,6 +102,14 @@ namespace adatbazis.Tests
             Assert.Equal(new[] { "1", "Kovács Anna", "3041", "1001" },
                 new[] { szamla.okmany.sorszam, szamla.vasarlo.nev, szamla.szamlaraktar, szamla.szamlacardkod });
             Assert.Equal(17500, new Kosar().SzamlazandoKosar(db, "-1", "-1").TotalValue());
+
+            // Vevő nélkül a bizományosnak: a számlán ő az átvevő (neve, címe a lap jobb felén).
+            raktar.SelectedIndex = raktar.FindStringExact("Békéscsaba");
+            Seged.Mezo<ComboBox>(f, "comboBox_kartya").Text = "-1";
+            Seged.Hiv(f, "button_szamla_Click", f, EventArgs.Empty);
+            szamla = new Mozgas().Load(db, db.dataSet.Tables["mozgasok"].Select("tipus = 'Számla' AND szamlaraktar = '62888'")[0]);
+            Bitmap lap = NyomtatasTests.Lapok((s, e) => new PrintSzallito().Szallito(e, szamla, db), false)[0];
+            Assert.NotEqual(Rectangle.Empty, NyomtatasTests.Tinta(lap.Clone(new Rectangle(lap.Width / 2, 178, lap.Width / 2 - 100, 50), lap.PixelFormat)));
         }
 
         [Fact]
