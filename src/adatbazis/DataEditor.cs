@@ -49,6 +49,10 @@ namespace adatbazis
             if (masolat != null)
             {
                 BindingContext[masolat].EndCurrentEdit();
+                // A rács magától is felvesz üres sort (Mono: amikor a kurzor az új során átmegy): ez nem mentendő.
+                foreach (DataRow ures in masolat.Select("", "", DataViewRowState.Added))
+                    if (Array.TrueForAll(ures.ItemArray, o => o.ToString() == ""))
+                        masolat.Rows.Remove(ures);
                 masolat.AcceptChanges();
                 DataTable tabla = db.dataSet.Tables[masolat.TableName];
                 tabla.Clear();

@@ -171,11 +171,21 @@ namespace adatbazis.Tests
             DataEditor de = new DataEditor(db);
             de.Show();
             Seged.Mezo<ComboBox>(de, "comboBox_tabla").SelectedItem = "config";
-            Seged.Mezo<DataGridView>(de, "dataGridView1").Rows[0].Cells["ertek"].Value = "módosítva";
+            DataGridView racs = Seged.Mezo<DataGridView>(de, "dataGridView1");
+            int sorok = db.dataSet.Tables["config"].Rows.Count;
+            racs.Rows[0].Cells["ertek"].Value = "módosítva";
+            // Egy kitöltött új sor, majd egy üres, amit a rács magától vesz fel (Mono: a kurzor az új soron át).
+            CurrencyManager cm = (CurrencyManager)de.BindingContext[racs.DataSource];
+            cm.AddNew();
+            ((DataRowView)cm.Current)["nev"] = "új";
+            cm.AddNew();
             Seged.Hiv(de, "button_ment_Click", null, EventArgs.Empty);
             de.Close();
             Seged.Var(db);
-            Assert.Equal("módosítva", new OleDbAdatbazis("cucc.db").dataSet.Tables["config"].Rows[0]["ertek"]);
+            DataTable config = new OleDbAdatbazis("cucc.db").dataSet.Tables["config"];
+            Assert.Equal("módosítva", config.Rows[0]["ertek"]);
+            Assert.Equal(sorok + 1, config.Rows.Count);
+            Assert.Single(config.Select("nev = 'új'"));
         }
 
         [Fact]
