@@ -25,12 +25,15 @@ namespace adatbazis
             Raktar kiado = new Raktar().Load(db, m.raktarbol.StartsWith("30") ? "3041" : m.raktarbol);
             g.DrawString("Kiállító:" + Cim(kiado.raktarnev, kiado.iranyitoszam, kiado.varos, kiado.cim), f, Brushes.Black, r.Left, r.Top + 60);
             string atvevo = "";
-            // Vevő nélküli számlán a számlázott raktár az átvevő, ha az bizományos.
-            Raktar b = m.tipus == "Számla" && m.szamlaraktar != "-1" ? new Raktar().Load(db, m.szamlaraktar) : m.bizomanyos;
             if (m.vasarlo.kod != "-1")
                 atvevo = Cim(m.vasarlo.nev, m.vasarlo.posta.iranyitoszam, m.vasarlo.posta.varos, m.vasarlo.posta.cim);
-            else if (b != null && !b.raktarkod.StartsWith("30"))
-                atvevo = Cim(b.raktarnev, b.iranyitoszam, b.varos, b.cim);
+            else
+            {
+                // Vevő nélküli számlán a számlázott raktár az átvevő, ha az bizományos.
+                Raktar b = m.tipus == "Számla" && m.szamlaraktar != "-1" ? new Raktar().Load(db, m.szamlaraktar) : m.bizomanyos;
+                if (b != null && !b.raktarkod.StartsWith("30"))
+                    atvevo = Cim(b.raktarnev, b.iranyitoszam, b.varos, b.cim);
+            }
             g.DrawString("Átvevő:" + atvevo, f, Brushes.Black, r.Left + r.Width / 2, r.Top + 60);
 
             Kosar k = new Kosar();
