@@ -100,9 +100,10 @@ namespace adatbazis
                 foreach (Csomag o in this.corder.Keys)
                 {
                     us = o;
-                    // A package with no items sorts before the other one.
+                    // A package with no items sorts before the other one, and equal to another
+                    // unlisted one with no items.
                     if (x.tetelek.Count == 0)
-                        return -1;
+                        return (y.tetelek.Count == 0 && !this.corder.ContainsKey(y)) ? 0 : -1;
                     if(us.tetelek.Count>0)
                         if(us.tetelek[0].aru.arukod == x.tetelek[0].aru.arukod)
                         {

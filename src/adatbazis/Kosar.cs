@@ -813,7 +813,7 @@ namespace adatbazis
                         if (kartyaszam == "-1" || kartyaszam == "")
                         {
                             DataRow[] rs;
-                            if (dr["par"].ToString() == "")
+                            if (dr["par"].ToString() == "" || dr["par"].ToString().Contains(":"))
                                 rs = db.dataSet.Tables["tetelek"].Select("mozgaskod ='" + dr["mozgaskod"].ToString() + "'");
                             else if (Convert.ToInt32(dr["mozgaskod"].ToString()) < Convert.ToInt32(dr["par"].ToString()))
                                 rs = db.dataSet.Tables["tetelek"].Select("mozgaskod ='" + dr["mozgaskod"].ToString() + "'");
@@ -832,7 +832,7 @@ namespace adatbazis
                         kartyaszam == new Vasarlo().Load(db, dr["vasarlokod"].ToString()).kartyaszam)
                     {
                         DataRow[] rs;
-                        if (dr["par"].ToString() == "")
+                        if (dr["par"].ToString() == "" || dr["par"].ToString().Contains(":"))
                             rs = db.dataSet.Tables["tetelek"].Select("mozgaskod ='" + dr["mozgaskod"].ToString() + "'");
                         else if (Convert.ToInt32(dr["mozgaskod"].ToString()) < Convert.ToInt32(dr["par"].ToString()))
                             rs = db.dataSet.Tables["tetelek"].Select("mozgaskod ='" + dr["mozgaskod"].ToString() + "'");
@@ -896,10 +896,8 @@ namespace adatbazis
         
         public void AddTetel(Tetel t)
         {
-            // A line already present with quantity 0 is not found, and the new line is added
-            // beside it.
-            int i = ContainsTetel(t);
-            if (i == 0) tetelek.Add(t);
+            // A line already present is added to, even when its quantity is 0 at the moment.
+            if (!tetelek.Exists(tet => tet.aru.arukod == t.aru.arukod)) tetelek.Add(t);
             else
                 foreach (Tetel tet in tetelek)
                     if (tet.aru.arukod == t.aru.arukod)

@@ -99,8 +99,6 @@ namespace adatbazis
             m.raktarba = "3000";
             m.datum = m.valosdatum = DateTime.Now.ToString();
             m.comment = m.par = "";
-            // Az okmány a mozgás kódjával mentődik, ami új mozgásnál csak az első mentés után van meg.
-            m.Save(db);
             m.okmany.SetTipus(db, "Számla");
             m.Save(db);
             db.UpdateAllWT();

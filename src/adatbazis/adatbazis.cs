@@ -45,7 +45,7 @@ namespace adatbazis
 
         public void RefreshEnergyCustomersThread()
         {
-            energycon = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=C:\\Program Files\\SoftWare\\324\\db\\EnergyK.mdb;" +
+            OleDbConnection energycon = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=C:\\Program Files\\SoftWare\\324\\db\\EnergyK.mdb;" +
             "Jet OLEDB:Database Password=DB_PASSWORD;");
             energycon.Open();
             OleDbDataAdapter dataadapter = new OleDbDataAdapter("select * from Zakaznici", energycon);
@@ -55,7 +55,7 @@ namespace adatbazis
             dataadapter.Fill(ds.Tables["Customers"]);
             energyCustomers = ds;
             foreach (DataRow r in ds.Tables["Customers"].Rows)
-                ret.Add(r["CISLO"].ToString(), new EnergyVasarlo(r["CISLO"].ToString(), r["CISLO"].ToString(), r["REG_DO"].ToString()));
+                ret[r["CISLO"].ToString()] = new EnergyVasarlo(r["CISLO"].ToString(), r["CISLO"].ToString(), r["REG_DO"].ToString());
             elist = ret;
             CustomersReady = true;
             energycon.Close();
@@ -79,6 +79,7 @@ namespace adatbazis
                 }
                 catch (Exception)
                 {
+                    energycon.Close();
                     return "000000";
                 }
                 OleDbDataReader reader = command.ExecuteReader();
@@ -93,6 +94,7 @@ namespace adatbazis
             }
             catch (Exception)
             {
+                energycon.Close();
                 return "";
             }
         }
@@ -123,7 +125,7 @@ namespace adatbazis
             {
                 specialForFill.Fill(energyDB.Tables[table_name]);
             }
-            catch (Exception) { }
+            catch (Exception) { energycon.Close(); throw; }
             energycon.Close();
         }
 
@@ -176,6 +178,7 @@ namespace adatbazis
                 catch (Exception) { notloadedyet += tablename + Environment.NewLine; i++; }
             }
             energycon.Close();
+            if (i > 0) MessageBox.Show("Nem sikerült beolvasni:" + Environment.NewLine + notloadedyet);
         }
 
         /// <summary>
@@ -239,8 +242,8 @@ namespace adatbazis
         {
             FileStream fs = new FileStream(filenev, FileMode.Open);
             BinaryFormatter bf = new BinaryFormatter();
-            dataSet = (DataSet)bf.Deserialize(fs);
-            fs.Close();
+            try { dataSet = (DataSet)bf.Deserialize(fs); }
+            finally { fs.Close(); }
         }
 
         public void Reload()
@@ -265,7 +268,7 @@ namespace adatbazis
         public void DoUpdate()
         {
             UpdateRequired = false;
-            FileStream fs = new FileStream(filenev, FileMode.OpenOrCreate);
+            FileStream fs = new FileStream(filenev, FileMode.Create);
             BinaryFormatter bf = new BinaryFormatter();
             dataSet.AcceptChanges();
             bf.Serialize(fs, dataSet);
@@ -283,9 +286,12 @@ namespace adatbazis
             {
                 denyed = false;
             }
-            UpdateThread = null;
-            if (UpdateRequired)
-                UpdateAllWT();
+            lock (this)
+            {
+                UpdateThread = null;
+                if (UpdateRequired)
+                    UpdateAllWT();
+            }
         }
 
         public void UpdateAllWT_WForcedUpload()
@@ -301,14 +307,17 @@ namespace adatbazis
 
         public void UpdateAllWT()
         {
-            if (UpdateThread != null)
+            lock (this)
             {
-                UpdateRequired = true;
-            }
-            else
-            {
-                UpdateThread = new Thread(DoUpdate);
-                UpdateThread.Start();
+                if (UpdateThread != null)
+                {
+                    UpdateRequired = true;
+                }
+                else
+                {
+                    UpdateThread = new Thread(DoUpdate);
+                    UpdateThread.Start();
+                }
             }
         }
         /// <summary>

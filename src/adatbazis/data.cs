@@ -140,9 +140,9 @@ namespace adatbazis
                 if (par != null)
                     if (!par.Contains(":")) return;
             }
-            okmany.Save(db, this);
             vasarlo.Save(db);
             mozgaskod = db.InsertOrEditIfExists("mozgasok", "mozgaskod = '" + mozgaskod + "'", Parameters());
+            okmany.Save(db, this);
 
             string kod = mozgaskod;
             if (tipus != "Elszámolás")
@@ -500,7 +500,7 @@ namespace adatbazis
 
         public void Save(OleDbAdatbazis db,Mozgas m)
         {
-            if (tipus.kod == "") return;
+            if (tipus.kod == "" || m.ReadOnly()) return;
             sorszam = getNextAvailable(db);
             db.AddRow("okmanyok", new string[] { tipus.kod, sorszam, m.mozgaskod });
         }
@@ -589,10 +589,10 @@ namespace adatbazis
     {
         public void Save(Object lista, string filenev)
         {
-            System.IO.FileStream writerFileStream = new System.IO.FileStream(filenev, System.IO.FileMode.OpenOrCreate);
+            System.IO.FileStream writerFileStream = new System.IO.FileStream(filenev, System.IO.FileMode.Create);
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter serializer = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            serializer.Serialize(writerFileStream,lista);
-            writerFileStream.Close();
+            try { serializer.Serialize(writerFileStream,lista); }
+            finally { writerFileStream.Close(); }
         }
 
         public Object Load(string filenev)
@@ -600,8 +600,8 @@ namespace adatbazis
             Object lista = new Object();
             System.IO.FileStream readerFileStream = new System.IO.FileStream(filenev+"."+lista.GetType().Name, System.IO.FileMode.Open);
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter deserializer = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            lista = deserializer.Deserialize(readerFileStream);
-            readerFileStream.Close();
+            try { lista = deserializer.Deserialize(readerFileStream); }
+            finally { readerFileStream.Close(); }
             return lista;
         }
 

@@ -140,6 +140,16 @@ namespace adatbazis.Tests
         }
 
         [Fact]
+        public void Sajat_sorrendben_a_tetel_nelkuli_csomagok_elol_egymas_kozt_egyenloek()
+        {
+            OleDbAdatbazis db = Seged.UjDb();
+            Csomag a = Termek(db, "100", "Alma", 1000, 10);
+            CsomagSorterCustom s = new CsomagSorterCustom().Load(db, "Saját", new List<Csomag> { a });
+            Csomag k1 = new Csomag { csomagkod = "K1" }, k2 = new Csomag { csomagkod = "K2" };
+            Assert.Equal(new[] { 0, 0, -1, 1 }, new[] { s.Compare(k1, k1), s.Compare(k1, k2), s.Compare(k1, a), s.Compare(a, k1) });
+        }
+
+        [Fact]
         public void Osszegek_es_formazas()
         {
             OleDbAdatbazis db = Seged.UjDb();

@@ -117,6 +117,8 @@ namespace adatbazis.Tests
         {
             Mozgas regi = Mozg("Vásárlás", "3041", "3042", anna, krem, 4);
             db.dataSet.Tables["mozgasok"].Select("mozgaskod = '" + regi.mozgaskod + "'")[0]["datum"] = DateTime.Now.AddMonths(-1);
+            // Kettőspontos par nem pár (mint a KeszletCs-ben): a mozgás a saját tételeit adja.
+            db.dataSet.Tables["mozgasok"].Select("raktarbol = '62888'")[0]["par"] = "1:2";
             // A gyertya (valid "1") nem a fő forrásból való: nem számlázandó.
             Assert.Equal(12500, new Kosar().SzamlazandoKosar(db, "3041", "1001").TotalValue());
             Assert.Equal(2500, new Kosar().SzamlazandoKosar(db, "3041", "1002").TotalValue());
