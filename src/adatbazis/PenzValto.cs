@@ -25,8 +25,10 @@ namespace adatbazis
             tip.OwnerDraw = true;
             tip.SetToolTip(c, Visszajaro());
             tip.ToolTipTitle = "Visszajáró";
-            // Each call adds the handlers again, so repeated calls on the same ToolTip draw and
-            // size it more than once.
+            // The handlers of an earlier call are taken off first, so the ToolTip is drawn and
+            // sized once.
+            tip.Draw -= new DrawToolTipEventHandler(rajzol);
+            tip.Popup -= new PopupEventHandler(megjelen);
             tip.Draw += new DrawToolTipEventHandler(rajzol);
             tip.Popup += new PopupEventHandler(megjelen);
         }
@@ -34,7 +36,8 @@ namespace adatbazis
         {
             // Height is line count minus one because the text ends with a newline, leaving an
             // empty last piece after Split.
-            e.ToolTipSize = new System.Drawing.Size(180, System.Convert.ToInt32(((Visszajaro().Split('\n')).Length - 1) * (f.GetHeight(e.AssociatedControl.CreateGraphics()))));
+            using (Graphics g = e.AssociatedControl.CreateGraphics())
+                e.ToolTipSize = new System.Drawing.Size(180, System.Convert.ToInt32(((Visszajaro().Split('\n')).Length - 1) * (f.GetHeight(g))));
                 
         }
         public void rajzol(object sender, DrawToolTipEventArgs e)
@@ -42,7 +45,7 @@ namespace adatbazis
             e.Graphics.Clear(Color.LightGoldenrodYellow);
             string[] szocskak = Visszajaro().Split('\n');
             for (int i = 0; i < szocskak.Length; i++)
-                e.Graphics.DrawString(szocskak[i], f, Brushes.Black, 0, f.GetHeight(e.Graphics) * i, new StringFormat());
+                e.Graphics.DrawString(szocskak[i], f, Brushes.Black, 0, f.GetHeight(e.Graphics) * i);
         }
 
         public string Visszajaro()

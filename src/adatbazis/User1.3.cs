@@ -348,6 +348,7 @@ namespace adatbazis
 				VasarloEdit v = new VasarloEdit(db, va);
 				if (v.ShowDialog() == DialogResult.OK) vasarlo_aktiv = (Vasarlo)v.Tag;
 				else vasarlo_aktiv = new Vasarlo();
+				v.Dispose();
 				FillSearchValues();
 
 			}

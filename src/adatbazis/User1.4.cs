@@ -106,6 +106,15 @@ namespace adatbazis
                     MessageBox.Show("A dobozhoz számot kell beírnod!");
                     return;
                 }
+                try
+                {
+                    Convert.ToInt32(textBox_aru_szerk_price.Text);
+                }
+                catch
+                {
+                    MessageBox.Show("Az árhoz számot kell beírnod!");
+                    return;
+                }
                 if (!radio_arusz_igen.Checked && !radio_aruszerk_nem.Checked)
                 {
                     MessageBox.Show("Energy termék?\nVálassz!");
@@ -230,7 +239,7 @@ namespace adatbazis
         private void button2_Click(object sender, EventArgs e)
         {
             ColorDialog cdia = new ColorDialog();
-            cdia.ShowDialog();
+            if (cdia.ShowDialog() != DialogResult.OK) return;
             ujarucolor = cdia.Color;
             textBox_aru_szerk_kod.ForeColor = ujarucolor;
             textBox_aru_szerk_nev.ForeColor = ujarucolor;
@@ -316,7 +325,7 @@ namespace adatbazis
         private void button5_Click(object sender, EventArgs e)
         {
             ColorDialog dia = new ColorDialog();
-            dia.ShowDialog();
+            if (dia.ShowDialog() != DialogResult.OK) return;
             color = dia.Color;
             textB_szakc_price.ForeColor = textB_szakc_nev.ForeColor = button5.ForeColor = color;
         }

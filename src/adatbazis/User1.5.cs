@@ -350,6 +350,7 @@ namespace adatbazis
             ppp.PrintPreviewControl.Rows = 5;
             ppp.Height = 750;
             ppp.Width = 850;
+            ppp.Shown -= new EventHandler(pp_Shown);
             ppp.Shown += new EventHandler(pp_Shown);
 
             ppp.ShowDialog();
@@ -458,10 +459,11 @@ namespace adatbazis
 
         void pp_Shown(object sender, EventArgs e)
         {
-            pp.Left = 0;
-            pp.Top = 0;
-            pp.Activate();
-            pp.BringToFront();
+            Form shown = (Form)sender;
+            shown.Left = 0;
+            shown.Top = 0;
+            shown.Activate();
+            shown.BringToFront();
         }
         private void button8_Click(object sender, EventArgs e)
         {
@@ -527,14 +529,12 @@ namespace adatbazis
         private void nyomtat_leltar_Click(object sender, EventArgs e)
         {
             set_nyomtatas();
-            // The user named here skips the minimum-manager check; everyone else must pass
-            // DemandMinVezeto.
-            if (user.usernev.ToLower() != "peldanev")
-                if(!DemandMinVezeto())
-                {
-                    MessageBox.Show("Ehhez nincsen jogosultságod!");
-                    return;
-                }
+            // Everyone must pass DemandMinVezeto.
+            if(!DemandMinVezeto())
+            {
+                MessageBox.Show("Ehhez nincsen jogosultságod!");
+                return;
+            }
             Processwatcher pw= new Processwatcher(this);
             doc.DefaultPageSettings.Landscape = true;
             nyomtato = new Nyomtato();

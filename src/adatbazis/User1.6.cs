@@ -224,7 +224,7 @@ namespace adatbazis
                 DataRow p2 = db.dataSet.Tables["posta"].Select("kod='" + v2["postakod"].ToString() + "'")[0];
                 
                 foreach (DataColumn c in p1.Table.Columns)
-                    if (simplify_string(p2[c.ColumnName].ToString()).Length > simplify_string(p1[c.ColumnName].ToString()).Length)
+                    if (c.ColumnName != "kod" && simplify_string(p2[c.ColumnName].ToString()).Length > simplify_string(p1[c.ColumnName].ToString()).Length)
                         p1[c.ColumnName] = p2[c.ColumnName].ToString();
             }
 

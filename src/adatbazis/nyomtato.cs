@@ -121,6 +121,8 @@ namespace adatbazis
             this.sorok = new List<List<string>>();
             this.szinek = new List<List<Color>>();
             this.akciososzlopok = new List<Brush>();
+            this.wtftoprint = "";
+            this.pages = 0;
 
             List<string> sor1 = new List<string>();
             List<string> sor2 = new List<string>();
@@ -452,6 +454,9 @@ namespace adatbazis
             this.db = db;
             this.sorok = new List<List<string>>();
             this.szinek = new List<List<Color>>();
+            this.akciososzlopok = null;
+            this.wtftoprint = "";
+            this.pages = 0;
 
             List<Mozgas> mozgasok;
 
@@ -971,6 +976,7 @@ namespace adatbazis
             this.c = cc;
             this.csakEnergys = csak;
             this.wtftoprint = "arlista";
+            this.columnWidth1 = this.columnWidth2 = 0;
         }
 
         public void PrintArlista(PrintPageEventArgs ee, Label helpLabel, Font ff)
@@ -1052,6 +1058,7 @@ namespace adatbazis
             this.db = db;
             this.lista = lista;
             this.wtftoprint = "lejarat";
+            this.columnWidth1 = this.columnWidth2 = this.columnWidth3 = 0;
         }
 
         public void PrintLejarat(PrintPageEventArgs ee, Label helpLabel, Font ff)

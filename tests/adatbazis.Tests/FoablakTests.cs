@@ -25,7 +25,7 @@ namespace adatbazis.Tests
             return new List<string>(Seged.Uzenetek);
         }
 
-        static void Termek(User1 w, string kod, string nev, int ar)
+        static void Termek(User1 w, string kod, string nev, object ar)
         {
             string[] mezok = { "kod", "nev", "price", "suly", "min", "max", "doboz" };
             string[] ertekek = { kod, nev, ar.ToString(), "100", "1", "9", "6" };
@@ -117,9 +117,10 @@ namespace adatbazis.Tests
             Seged.Hiv(w, kezelo, null, new MouseEventArgs(MouseButtons.Left, 1, li.Bounds.X + 5, li.Bounds.Y + 3, 0));
         }
 
-        static Vasarlo Vevo(User1 w, string nev, string kartya)
+        static Vasarlo Vevo(User1 w, string nev, string kartya, string postakod = "")
         {
             Vasarlo v = new Vasarlo();
+            v.posta.kod = postakod;
             v.nev = nev;
             v.kartyaszam = kartya;
             v.posta.varos = "Gyula";
@@ -299,8 +300,8 @@ namespace adatbazis.Tests
         public void Vasarlok_keresese_rendezese_es_a_kettozottek_osszevonasa()
         {
             User1 w = Seged.Ablak("admin");
-            Vevo(w, "Kiss Anna", "5");
-            Vevo(w, "Kiss  Anna", "5");
+            Vevo(w, "Kiss Anna", "5", "7");
+            Vevo(w, "Kiss Anna.", "5", "12");
             Vevo(w, "Ács Béla", "7");
             w.db.dataSet.AcceptChanges(); // mint a mentés után (DoUpdate)
             M<TextBox>(w, "textB_szv_search_nev").Text = "kiss";
@@ -310,6 +311,8 @@ namespace adatbazis.Tests
             Assert.Equal("5", Lv(w, "listV_szv_vasarlok").Items[0].SubItems[1].Text);
             Seged.Hiv(w, "button11_Click", null, EventArgs.Empty);
             Assert.Equal(2, w.db.dataSet.Tables["vasarlo"].Rows.Count);
+            // Az összevont vevő postasora a saját kódján marad.
+            Assert.Single(w.db.dataSet.Tables["posta"].Select("kod = '" + w.db.dataSet.Tables["vasarlo"].Select("kartyaszam = '5'")[0]["postakod"] + "'"));
         }
 
         [Fact]
@@ -431,6 +434,8 @@ namespace adatbazis.Tests
         public void Termek_kodcsere_letezo_kod_es_torles()
         {
             User1 w = Bolt();
+            Assert.Equal(new[] { "Az árhoz számot kell beírnod!" }, Uzenetek(() => Termek(w, "300", "Gel", "sok")));
+            Assert.Empty(w.db.dataSet.Tables["aruk"].Select("arukod = '300'"));
             Kijelol(w, "lv_aruszerk", "Csepp", "lv_aruszerk_MouseClick");
             Assert.Equal("100", M<TextBox>(w, "textBox_aru_szerk_kod").Text);
             M<TextBox>(w, "textBox_aru_szerk_kod").Text = "200";

@@ -160,7 +160,7 @@ namespace adatbazis.Tests
         }
 
         [Fact]
-        public void Szallitolevel_egy_lap_es_egyszer_kap_sorszamot()
+        public void Szallitolevel_es_nyugta_egy_lap_es_egyszer_kap_sorszamot()
         {
             User1 w = Seged.Ablak("admin");
             Termek(w.db, 1, "0"); Termek(w.db, 2, "1");
@@ -174,6 +174,38 @@ namespace adatbazis.Tests
             Assert.Equal(new[] { "1", "2" }, visz.Select(m => m.okmany.sorszam));
             Assert.Equal("Szállítólevél", new Mozgas().Load(w.db, visz[0].mozgaskod).okmany.tipus.nev);
             Assert.Single(w.db.dataSet.Tables["okmanyok"].Select("mkod = '" + visz[0].mozgaskod + "'"));
+            // Az épp szerkesztett, még mentetlen mozgás nyugtája.
+            Mozgas uj = new Mozgas { tipus = "Vásárlás", raktarbol = "3041", raktarba = "3042", par = "" };
+            uj.datum = uj.valosdatum = DateTime.Now.ToString();
+            uj.vasarlo.nev = "Ács Anna";
+            uj.kosar.Inc(new Csomag().Load(w.db, "P1"), 1);
+            Beallit(w, "mozgas", uj);
+            Assert.Single(Lapok(w.Printny, false));
+            Assert.Equal("1", new Mozgas().Load(w.db, uj.mozgaskod).okmany.sorszam);
+            // Kettőspontos par-ral a számozott mozgás újra menthető, de nem kap új sorszámot.
+            uj.par = "1:2";
+            uj.Save(w.db);
+            Assert.Single(w.db.dataSet.Tables["okmanyok"].Select("mkod = '" + uj.mozgaskod + "'"));
+        }
+
+        [Fact]
+        public void Egy_nyomtato_mindig_az_utoljara_elokeszitett_munkat_nyomtatja()
+        {
+            User1 w = Seged.Ablak("admin");
+            Termek(w.db, 1, "0"); Termek(w.db, 2, "1");
+            Mozgas(w.db, "Visz", "3041", "62888", null, DateTime.Today);
+            Mozgas(w.db, "Vásárlás", "3041", "3042", "Ács Anna", DateTime.Now);
+            Raktar biz = new Raktar().Load(w.db, "62888"), uzlet = new Raktar().Load(w.db, "3041");
+            Func<Nyomtato, List<Rectangle>> nyomat = ny => Lapok((s, e) => ny.Print(e, M<Label>(w, "nyomtatas_helplabel"), M<Font>(w, "nyf")), true).Select(b => Tinta(b)).ToList();
+            Nyomtato egy = new Nyomtato(), napi = new Nyomtato(), bizlap = new Nyomtato();
+            egy.PrepArlista(w.db, new CsomagSorterNev(), false);
+            nyomat(egy);
+            egy.PrepBiz(w.db, DateTime.Today, DateTime.Today, uzlet);
+            napi.PrepBiz(w.db, DateTime.Today, DateTime.Today, uzlet);
+            Assert.Equal(nyomat(napi), nyomat(egy));
+            egy.PrepBiz(w.db, DateTime.Today.AddDays(-1), DateTime.Today, biz);
+            bizlap.PrepBiz(w.db, DateTime.Today.AddDays(-1), DateTime.Today, biz);
+            Assert.Equal(nyomat(bizlap), nyomat(egy));
         }
 
         /// <summary>Egy összesítő gomb: a kész dokumentum lapjai (az előnézeti ablak bezárva).</summary>
@@ -253,6 +285,9 @@ namespace adatbazis.Tests
             Mozgas(w.db, "Feltöltés", "3000", "3041", null, DateTime.Today.AddHours(8), "admin", 20);
             Mozgas(w.db, "Vásárlás", "3041", "3042", "Ács Anna", DateTime.Today.AddHours(16), "admin", 5);
             M<DateTimePicker>(w, "dtp_leltar_ig").Value = DateTime.Today.AddHours(12);
+            w.user = new LoginInfo { usernev = "peldanev", tipus = "User" };
+            Assert.Equal(new[] { "Ehhez nincsen jogosultságod!" }, Ablakokkal(() => Seged.Hiv(w, "nyomtat_leltar_Click", null, EventArgs.Empty)));
+            w.user = new LoginInfo().Load(w.db, "admin");
             List<string> u = new List<string>();
             Assert.NotEmpty(Osszesito(w, "nyomtat_leltar_Click", u));
             Assert.Contains("Nincs meg az energy adatbázis!", u);
