@@ -126,12 +126,12 @@ namespace adatbazis
             // the item's Tag.
             for (i = 1; i <= 20; i++) { z = new MenuItem(i.ToString() + ". sorba csak ezt", print_posta_zold); z.Tag = i; m4.MenuItems.Add(z); }
             n.MenuItems.Add(m4);
-            MenuItem folgo = new MenuItem("Boríték címke");
+            MenuItem boritek = new MenuItem("Boríték címke");
             // The Tag tells the envelope label handler which side to print on.
             MenuItem j = new MenuItem("Jobb oldalra (--->>>)", print_posta_boritek); j.Tag = "jobb";
             MenuItem b = new MenuItem("Bal oldalra (<<<---)", print_posta_boritek); b.Tag = "bal";
-            folgo.MenuItems.Add(j); folgo.MenuItems.Add(b);
-            n.MenuItems.Add(folgo);
+            boritek.MenuItems.Add(j); boritek.MenuItems.Add(b);
+            n.MenuItems.Add(boritek);
             c.Show((ListView)sender, new Point(e.Location.X + 5, e.Location.Y));
         }
 
@@ -179,7 +179,7 @@ namespace adatbazis
         {
             // The menu's Tag holds the movement; ContextMenu_add_defaults puts it there.
             Mozgas m = (Mozgas)(((MenuItem)sender).GetContextMenu()).Tag;
-            bool nagyuniobrigo = false;
+            bool betolt = false;
             // A non-empty basket means unsaved work, so the user chooses to save it, drop it or
             // cancel before another movement replaces it.
             if (kosar.kosar.Count != 0)
@@ -191,11 +191,11 @@ namespace adatbazis
                 k.ShowDialog();
                 // OK saves through the normal save button handler before loading; Cancel leaves
                 // the current basket untouched.
-                if (k.DialogResult == System.Windows.Forms.DialogResult.OK) { button1_Click(new Object(), new EventArgs()); nagyuniobrigo = true; }
-                else if (k.DialogResult == System.Windows.Forms.DialogResult.No) { nagyuniobrigo = true; }
+                if (k.DialogResult == System.Windows.Forms.DialogResult.OK) { button1_Click(new Object(), new EventArgs()); betolt = true; }
+                else if (k.DialogResult == System.Windows.Forms.DialogResult.No) { betolt = true; }
             }
-            else nagyuniobrigo = true;
-            if (nagyuniobrigo)
+            else betolt = true;
+            if (betolt)
             {
                 mozgas = m;
                 // The movement is reloaded from the database by its code so the edit starts from

@@ -594,12 +594,10 @@ namespace adatbazis
         {
             ContextMenu cm = new ContextMenu();
             MenuItem topitem = new MenuItem("Többet fizet");
-            DataRow dr;
             Csomag cs;
             MenuItem mi;
-            foreach (DataRow drr in db.dataSet.Tables["arlista"].Select("ervenyes = '8'"))
+            foreach (DataRow dr in db.dataSet.Tables["arlista"].Select("ervenyes = '8'"))
             {
-                dr = drr;
                 cs = new Csomag().Load(db, dr["csomagkod"].ToString());
                 if (cs.csomagnev == "Belépés")
                 {
@@ -637,9 +635,8 @@ namespace adatbazis
             }
             cm.MenuItems.Add(topitem);
             topitem = new MenuItem("Kevesebbet fizet");
-            foreach (DataRow drr in db.dataSet.Tables["arlista"].Select("ervenyes = '9'"))
+            foreach (DataRow dr in db.dataSet.Tables["arlista"].Select("ervenyes = '9'"))
             {
-                dr = drr;
                 cs = new Csomag().Load(db, dr["csomagkod"].ToString());
                 mi = new MenuItem(cs.csomagnev, new EventHandler(this.Arkorrekcio));
                 mi.Tag = cs;
@@ -672,7 +669,7 @@ namespace adatbazis
                 kosar.posta(db, true);
             kosar.FillListView(listV_eladas_kosar);
             label_eladas_total.Text = kosar.TotalValueToString();
-            numericUpDown_suly.Value = (decimal)kosar.Suly;
+            numericUpDown_suly.Value = kosar.Suly;
             ArlistaQuickRefresh();
             numericUpDown_mennyi.Focus();
         }
@@ -694,7 +691,7 @@ namespace adatbazis
                 t = new ToolTip();
                 return;
             }
-            if (listV_eladas_mozgasok.GetItemAt(e.X, e.Y).GetType() != new ListViewItem().GetType())
+            if (listV_eladas_mozgasok.GetItemAt(e.X, e.Y).GetType() != typeof(ListViewItem))
                 return;
             // The tooltip is rebuilt at most once every 200 ms to limit work while the mouse
             // moves.
@@ -718,21 +715,19 @@ namespace adatbazis
         {
             // Rows are merged by usernev, so one staff member gets a single total however many
             // LoginInfo objects refer to them.
-            bool ns = true;
-            Osszesito o;
-            foreach (Osszesito os in l)
+            bool uj = true;
+            foreach (Osszesito o in l)
             {
-                o = os;
                 if (o.li.usernev == li.usernev)
                 {
                     o.bevetel += bevetel;
-                    o.korrekcio += (int)korrekcio;
-                    ns = false;
+                    o.korrekcio += korrekcio;
+                    uj = false;
                 }
             }
-            if (ns)
+            if (uj)
             {
-                o = new Osszesito(li);
+                Osszesito o = new Osszesito(li);
                 o.bevetel = bevetel;
                 o.korrekcio = korrekcio;
                 l.Add(o);
@@ -742,7 +737,7 @@ namespace adatbazis
         private void dateTimePicker1_ValueChanged(object sender, EventArgs e)
         {
             List<Mozgas> mozgasok = new Listak().LoadNapiMozgasok(db, dateTimePicker_osszesito.Value, dateTimePicker_osszesito.Value,true);
-            List<Osszesito> togive = new List<Osszesito>();
+            List<Osszesito> osszesitok = new List<Osszesito>();
             foreach (Mozgas mo in mozgasok)
             {
                 // Paid postal returns count only as correction, using the full basket value. Sales
@@ -750,32 +745,32 @@ namespace adatbazis
                 // count only the send value as correction.
                 if (mo.tipus == "Posta fizetve")
                 {
-                    AddBevetel(togive, mo.creator, 0, mo.kosar.TotalValue());
+                    AddBevetel(osszesitok, mo.creator, 0, mo.kosar.TotalValue());
                 }
                 else if (mo.raktarba == "3042")
                 {
-                    AddBevetel(togive, mo.creator, mo.kosar.TotalReal(),mo.kosar.TotalArkorrekcio());
+                    AddBevetel(osszesitok, mo.creator, mo.kosar.TotalReal(),mo.kosar.TotalArkorrekcio());
                 }
                 else if (mo.raktarba == "3043")
                 {
-                    AddBevetel(togive, mo.creator, 0, mo.kosar.SendValue());
+                    AddBevetel(osszesitok, mo.creator, 0, mo.kosar.SendValue());
                 }
             }
             listView_osszesito.Items.Clear();
-            int aleg = 0;
-            int alk = 0;
+            int osszbevetel = 0;
+            int osszkorrekcio = 0;
             Kosar k = new Kosar();
-            foreach (Osszesito o in togive)
+            foreach (Osszesito o in osszesitok)
             {
-                aleg += o.bevetel;
-                alk += o.korrekcio;
+                osszbevetel += o.bevetel;
+                osszkorrekcio += o.korrekcio;
                 ListViewItem lvi = new ListViewItem(new string[] { o.li.realnev, k.FormatValue(o.bevetel), k.FormatValue(o.korrekcio), k.FormatValue(o.bevetel + o.korrekcio) });
                 lvi.Tag = o.li;
                 listView_osszesito.Items.Add(lvi);
             }
             // The totals row has no Tag, which the LightSeaGreen check in nyomtat_napi_Click also
             // relies on by skipping it by its text.
-            listView_osszesito.Items.Add(new ListViewItem(new string[] { "Összesen", k.FormatValue(aleg), k.FormatValue(alk), k.FormatValue(aleg + alk) }));
+            listView_osszesito.Items.Add(new ListViewItem(new string[] { "Összesen", k.FormatValue(osszbevetel), k.FormatValue(osszkorrekcio), k.FormatValue(osszbevetel + osszkorrekcio) }));
         } 
         private void toolStripMenuItem3_Click_1(object sender, EventArgs e)
         {
@@ -806,7 +801,7 @@ namespace adatbazis
             if (tabControl_main.SelectedTab.Equals(tabPage_arumozgas) && kosar.kosar.Count!=0)
             {
                 CloseProtect cp = new CloseProtect(this);
-                cp.Tag = (Object)this;
+                cp.Tag = this;
                 if (cp.ShowDialog() == DialogResult.OK)
                 {
                     button1_Click(sender, EventArgs.Empty);

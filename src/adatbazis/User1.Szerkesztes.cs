@@ -120,8 +120,8 @@ namespace adatbazis
                     MessageBox.Show("Energy termék?\nVálassz!");
                     return;
                 }
-                DataRow[] korletezo = db.dataSet.Tables["aruk"].Select("arukod = '" + textBox_aru_szerk_kod.Text.Replace("'", "''") + "'");
-                if ((regikod != textBox_aru_szerk_kod.Text || regikod == "") && korletezo.Length != 0)
+                DataRow[] letezo = db.dataSet.Tables["aruk"].Select("arukod = '" + textBox_aru_szerk_kod.Text.Replace("'", "''") + "'");
+                if ((regikod != textBox_aru_szerk_kod.Text || regikod == "") && letezo.Length != 0)
                 {
                     MessageBox.Show("Ez az árukód már létezik!\nVálassz másikat!");
                     return;
@@ -359,10 +359,10 @@ namespace adatbazis
         }
         private void refresh_lV_szakc_szerk()
         {
-            List<Csomag> lll = new List<Csomag>();
-            lll.AddRange(arl.load_spec(db, "ervenyes = '" + comboB_akcio_ev.Text + comboB_akcio_honap.Text + "'", "csomagnev ASC"));
-            lll.AddRange(arl.load_all(db).bizomanyosakc);
-            arl.FillAkcioSzerkesztesListView(lV_szakc_szerk, lll);
+            List<Csomag> akciok = new List<Csomag>();
+            akciok.AddRange(arl.load_spec(db, "ervenyes = '" + comboB_akcio_ev.Text + comboB_akcio_honap.Text + "'", "csomagnev ASC"));
+            akciok.AddRange(arl.load_all(db).bizomanyosakc);
+            arl.FillAkcioSzerkesztesListView(lV_szakc_szerk, akciok);
         }
 
         private void lV_szakc_szerk_MouseClick(object sender, MouseEventArgs e)
@@ -502,17 +502,17 @@ namespace adatbazis
                 MessageBox.Show("A két jelszó nem egyezik meg!");
                 return;
             }
-            StringBuilder tozsg = new StringBuilder();
-            tozsg.Append(HashString(textBox_szerk_login_pass1.Text).Substring(0, 30));
+            StringBuilder hash = new StringBuilder();
+            hash.Append(HashString(textBox_szerk_login_pass1.Text).Substring(0, 30));
             switch (comboBox_szerk_login_level.SelectedIndex)
             {
-                case 0: tozsg.Append(comboBox_szerk_login_level.SelectedIndex); break;
-                case 1: tozsg.Append(comboBox_szerk_login_level.SelectedIndex); break;
-                default: tozsg.Append("9"); break;
+                case 0: hash.Append(comboBox_szerk_login_level.SelectedIndex); break;
+                case 1: hash.Append(comboBox_szerk_login_level.SelectedIndex); break;
+                default: hash.Append("9"); break;
             }
-            tozsg.Append(HashString(textBox_szerk_login_pass1.Text).Substring(31, 1));
+            hash.Append(HashString(textBox_szerk_login_pass1.Text).Substring(31, 1));
 
-            szerk_logininfo.passMD5 = tozsg.ToString();
+            szerk_logininfo.passMD5 = hash.ToString();
             szerk_logininfo.tipus = comboBox_szerk_login_level.SelectedItem.ToString();
             szerk_logininfo.cim = textBox_szerk_login_cim.Text;
             szerk_logininfo.iranyitoszam = textBox_szerk_login_iranyito.Text;
@@ -571,30 +571,30 @@ namespace adatbazis
             List<ListViewItem> items = new List<ListViewItem>();
             Arlista arlista = new Arlista().load_all(db);
             Mozgas m;
-            bool fasz;
+            bool megfelel;
             Kosar temp;
             ListViewItem lvi;
             foreach (DataRow r in db.dataSet.Tables["mozgasok"].Rows)
             {
                 m = new Mozgas().Load(db, r);
-                fasz = true;
+                megfelel = true;
                 if (comboBox_m_bizom.SelectedItem.ToString() != "-")
                     if (comboBox_m_bizom.SelectedItem.ToString() != m.bizomanyos.raktarnev)
-                        fasz = false;
+                        megfelel = false;
                 if (comboBox_m_tipus.SelectedItem.ToString() != "-")
                     if (comboBox_m_tipus.SelectedItem.ToString() != m.tipus)
-                        fasz = false;
+                        megfelel = false;
                 if (comboBox_m_csomag.SelectedItem.ToString() != "-")
                 {
                     temp = new Kosar();
                     temp.AddKosar(m.kosar);
                     temp.SplitAkcios(arlista.alap);
-                    if (temp.Contains((Csomag)comboBox_m_csomag.SelectedItem) == 0) fasz = false;
+                    if (temp.Contains((Csomag)comboBox_m_csomag.SelectedItem) == 0) megfelel = false;
                 }
                 if (textBox_m_vasarlo.Text != "")
                     if (!advanced_mach(m.vasarlo.nev, textBox_m_vasarlo.Text))
-                        fasz = false;
-                if (fasz)
+                        megfelel = false;
+                if (megfelel)
                 {
                     string[] ak = new string[3];
                     ak[0] = m.tipus;
@@ -635,8 +635,8 @@ namespace adatbazis
             ListViewItem lvi;
             foreach (Csomag c in k.kosar)
             {   //ezek a rubrikak
-                string[] fassz = new string[3] { (c.tetelek.Count > 1 ? "AKC" : (c.tetelek.Count > 0 ? c.tetelek[0].aru.arukod : "")), c.mennyiseg.ToString(), c.csomagnev };
-                lvi = new ListViewItem(fassz);
+                string[] rubrikak = new string[3] { (c.tetelek.Count > 1 ? "AKC" : (c.tetelek.Count > 0 ? c.tetelek[0].aru.arukod : "")), c.mennyiseg.ToString(), c.csomagnev };
+                lvi = new ListViewItem(rubrikak);
                 if (c.valid != "0" && c.valid != "1") lvi.BackColor = Color.Thistle;
                 lvi.Tag = c;
                 lvi.ForeColor = c.szin;
@@ -648,7 +648,7 @@ namespace adatbazis
         private void listView_szerk_mozgasok_MouseMove(object sender, MouseEventArgs e)
         {
             if (listView_szerk_mozgasok.GetItemAt(10, e.Y) == null) { t.Dispose(); t = new ToolTip(); return; }
-            if (listView_szerk_mozgasok.GetItemAt(10, e.Y).GetType() == new ListViewItem().GetType())
+            if (listView_szerk_mozgasok.GetItemAt(10, e.Y).GetType() == typeof(ListViewItem))
             {
                 if (DateTime.Now.AddMilliseconds(-200) > lastrefreshed)
                 {

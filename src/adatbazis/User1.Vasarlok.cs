@@ -33,7 +33,7 @@ namespace adatbazis
         {
             // Reacts only to user edits that differ from the basket weight. This also stops the
             // write-back below from re-entering the handler.
-            if (!numericUpDown_suly.Focused || (decimal)kosar.Suly == numericUpDown_suly.Value) return;
+            if (!numericUpDown_suly.Focused || kosar.Suly == numericUpDown_suly.Value) return;
             // Convert.ToInt32 rounds halves to even, so 2.5 becomes 2.
             kosar.SetSuly(Convert.ToInt32(numericUpDown_suly.Value), db);
             // Postage is recalculated only while the parcel-post page is selected.
@@ -41,7 +41,7 @@ namespace adatbazis
             kosar.FillListView(listV_eladas_kosar);
             label_eladas_total.Text = kosar.TotalValueToString();
             // Shows the weight the basket actually kept, which may differ from what was typed.
-            numericUpDown_suly.Value = (decimal)kosar.Suly;
+            numericUpDown_suly.Value = kosar.Suly;
         }
         private void numericUpDown_suly_KeyUp(object sender, KeyEventArgs e)
         {
@@ -57,7 +57,7 @@ namespace adatbazis
             kosar.kosar = new List<Csomag>();
             kosar.FillListView(listV_eladas_kosar);
             label_eladas_total.Text = kosar.TotalValueToString();
-            numericUpDown_suly.Value = (decimal)kosar.Suly;
+            numericUpDown_suly.Value = kosar.Suly;
             ArlistaQuickRefresh();
             numericUpDown_mennyi.Focus();
         }

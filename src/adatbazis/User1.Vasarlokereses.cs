@@ -180,18 +180,18 @@ namespace adatbazis
 
 
 		/// <summary>
-		/// Accepts letters (key codes 65..90), the top-row digits (48..57), the keypad digits
-		/// (96..105), Backspace and the OEM punctuation keys. Only these keys trigger a search.
-		/// Arrows, Enter and modifier keys do not.
+		/// Accepts letters, the top-row digits, the keypad digits, Backspace and the OEM
+		/// punctuation keys. Only these keys trigger a search. Arrows, Enter and modifier keys do
+		/// not.
 		/// </summary>
-		public bool AllowedKey(KeyEventArgs ui)
+		public bool AllowedKey(KeyEventArgs e)
 		{
-			if (ui == null) return false;
-			if (ui.KeyValue >= 65 && ui.KeyValue <= 90) return true;
-			if (ui.KeyValue >= 48 && ui.KeyValue <= 57) return true;
-			if (ui.KeyValue >= 96 && ui.KeyValue <= 105) return true;
-			if (ui.KeyCode == Keys.Back || ui.KeyCode == Keys.OemPeriod || ui.KeyCode == Keys.OemBackslash || ui.KeyCode == Keys.OemQuotes || ui.KeyCode == Keys.OemCloseBrackets || ui.KeyCode == Keys.OemPipe || ui.KeyCode == Keys.OemSemicolon || ui.KeyCode == Keys.OemMinus || ui.KeyCode == Keys.Oemplus || ui.KeyCode == Keys.OemOpenBrackets || ui.KeyCode == Keys.OemQuestion) return true;
-			if (ui.KeyCode==Keys.Oemtilde) return true;
+			if (e == null) return false;
+			if (e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z) return true;
+			if (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9) return true;
+			if (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9) return true;
+			if (e.KeyCode == Keys.Back || e.KeyCode == Keys.OemPeriod || e.KeyCode == Keys.OemBackslash || e.KeyCode == Keys.OemQuotes || e.KeyCode == Keys.OemCloseBrackets || e.KeyCode == Keys.OemPipe || e.KeyCode == Keys.OemSemicolon || e.KeyCode == Keys.OemMinus || e.KeyCode == Keys.Oemplus || e.KeyCode == Keys.OemOpenBrackets || e.KeyCode == Keys.OemQuestion) return true;
+			if (e.KeyCode==Keys.Oemtilde) return true;
 			return false;
 		}
 
@@ -272,8 +272,8 @@ namespace adatbazis
 		public void SetVasarlasColor(Color c)
 		{
 
-			foreach (Control a in tabPage_vasarlas.Controls) if (a.GetType().ToString() == (new ComboBox()).GetType().ToString()) a.BackColor = c;
-			foreach (Control a in tabPage_postakuldes.Controls) if (a.GetType().ToString() == (new ComboBox()).GetType().ToString()) a.BackColor = c;
+			foreach (Control a in tabPage_vasarlas.Controls) if (a.GetType() == typeof(ComboBox)) a.BackColor = c;
+			foreach (Control a in tabPage_postakuldes.Controls) if (a.GetType() == typeof(ComboBox)) a.BackColor = c;
 		}
 
 
@@ -284,14 +284,13 @@ namespace adatbazis
 		public void Nagybetu(ComboBox c)
 		{
 			StringBuilder s = new StringBuilder();
-			string ss = c.Text;
-			string[] ssss = ss.Split(' ');
-			for(int i=0;i<ssss.Length;i++)
+			string[] szavak = c.Text.Split(' ');
+			for(int i=0;i<szavak.Length;i++)
 			{
-				string sss=ssss[i];
-				if (sss.Length > 0) s.Append(sss.Substring(0, 1).ToUpper());
-				if (sss.Length > 1) s.Append(sss.Substring(1, sss.Length - 1));
-				if (i != ssss.Length - 1) s.Append(" ");
+				string szo=szavak[i];
+				if (szo.Length > 0) s.Append(szo.Substring(0, 1).ToUpper());
+				if (szo.Length > 1) s.Append(szo.Substring(1, szo.Length - 1));
+				if (i != szavak.Length - 1) s.Append(" ");
 			}
 			c.Text = s.ToString();
 		}
@@ -360,13 +359,13 @@ namespace adatbazis
 			searchstr = ((ComboBox)sender).Text;
 		}
 
-		private void comboBox_arumozgas_KeyUp(object sender, KeyEventArgs ui)
+		private void comboBox_arumozgas_KeyUp(object sender, KeyEventArgs e)
 		{
 			int i = ((ComboBox)sender).SelectionStart;
 
 			// Enter puts back the text captured at KeyDown before committing. This undoes any
 			// change the dropdown made to the text as the key went up.
-			if (ui.KeyCode == Keys.Return)
+			if (e.KeyCode == Keys.Return)
 			{
 				((ComboBox)sender).Text = searchstr;
 				comboBox_arumozgas_SelectionChangeCommitted(sender,new EventArgs());
@@ -378,13 +377,13 @@ namespace adatbazis
 			// matching uses the capitalised text.
 			if (((ComboBox)sender).Equals(comboBox_arumozgas_posta_nev) || ((ComboBox)sender).Equals(Parja(comboBox_arumozgas_posta_nev))) Nagybetu((ComboBox)sender);
 
-			if (AllowedKey(ui))
+			if (AllowedKey(e))
 			{
 				((ComboBox)sender).Tag = true;
 				bool b = false;
 				// Clears the local reference so AllowedKey is not consulted again for this event.
 				// The search below runs on the current text only.
-				ui = null;
+				e = null;
 
 
 				((ComboBox)sender).Items.Clear();
@@ -394,9 +393,9 @@ namespace adatbazis
 				// rows with no customer are skipped.
 				if (SearchField(sender) == "nev" || SearchField(sender) == "kartyaszam" || SearchField(sender) == "comment")
 				{
-					foreach (DataRow asd in db.dataSet.Tables["vasarlo"].Select("", SearchField(sender) + " ASC"))
+					foreach (DataRow dr in db.dataSet.Tables["vasarlo"].Select("", SearchField(sender) + " ASC"))
 					{
-						if (advanced_mach(asd[SearchField(sender)].ToString(), ((ComboBox)sender).Text))
+						if (advanced_mach(dr[SearchField(sender)].ToString(), ((ComboBox)sender).Text))
 						{
 							// The first match also inserts the typed text at index 0. This keeps
 							// the rule that index 0 is the raw input.
@@ -405,7 +404,7 @@ namespace adatbazis
 								((ComboBox)sender).Items.Add(((ComboBox)sender).Text);
 								((ComboBox)sender).SelectedIndex = 0;
 							}
-							Vasarlo f = new Vasarlo().Load(db, asd["kod"].ToString());
+							Vasarlo f = new Vasarlo().Load(db, dr["kod"].ToString());
 							f.comboboxstrtype = SearchField(sender);
 							((ComboBox)sender).Items.Add(f);
 							b = true;
@@ -414,16 +413,16 @@ namespace adatbazis
 				}
 				else
 				{
-					foreach (DataRow asd in db.dataSet.Tables["posta"].Select("", SearchField(sender) + " ASC"))
+					foreach (DataRow dr in db.dataSet.Tables["posta"].Select("", SearchField(sender) + " ASC"))
 					{
-						if (advanced_mach(asd[SearchField(sender)].ToString(), ((ComboBox)sender).Text))
+						if (advanced_mach(dr[SearchField(sender)].ToString(), ((ComboBox)sender).Text))
 						{
 							if (((ComboBox)sender).Items.Count == 0)
 							{
 								((ComboBox)sender).Items.Add(((ComboBox)sender).Text);
 								((ComboBox)sender).SelectedIndex = 0;
 							}
-							Vasarlo f = new Postainfo().Load(db, asd["kod"].ToString()).vasarlo(db);
+							Vasarlo f = new Postainfo().Load(db, dr["kod"].ToString()).vasarlo(db);
 							if (f != null)
 							{
 								f.comboboxstrtype = SearchField(sender);
@@ -469,8 +468,8 @@ namespace adatbazis
 
 			comboB_akcio_ev.Items.Clear();
 			comboB_akcio_honap.Items.Clear();
-			foreach (DataRow masd in db.dataSet.Tables["raktarak"].Select())
-				comboBox_biz_szerk.Items.Add(new Raktar().Load(db, masd["raktarkod"].ToString()));
+			foreach (DataRow dr in db.dataSet.Tables["raktarak"].Select())
+				comboBox_biz_szerk.Items.Add(new Raktar().Load(db, dr["raktarkod"].ToString()));
 			comboB_akcio_ev.Items.AddRange(new string[] { DateTime.Today.Year.ToString(), (DateTime.Today.Year + 1).ToString() });
 			comboB_akcio_ev.SelectedItem = DateTime.Today.Year.ToString();
 			comboB_akcio_honap.Items.AddRange(new string[] { "01", "02", "03", "04", "05", "06", "07", "08", "09", "10", "11", "12" });
@@ -515,8 +514,7 @@ namespace adatbazis
 
 		public void reset_m_szerk()
 		{
-			int i = 0;
-			i = comboBox_m_bizom.SelectedIndex;
+			int i = comboBox_m_bizom.SelectedIndex;
 			comboBox_m_bizom.Items.Clear();
 			foreach (Raktar r in new Listak().LoadRaktarak(db)) comboBox_m_bizom.Items.Add(r);
 			comboBox_m_bizom.Items.Insert(0, "-");

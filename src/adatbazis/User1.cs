@@ -263,26 +263,26 @@ namespace adatbazis {
       	/// character. Example: "Ő. Kft" becomes "okft".
       	/// </summary>
       	public string simplify_string(string str){
-     		string fuent=str;
+     		string temp=str;
       		// Lower-casing comes first, so the upper-case letters in the lists only matter if
       		// ToLower leaves them unchanged.
-      		fuent=fuent.ToLower();
-      		List<string> hatrat=new List<string>();
-			List<string>scims=new List<string>();
-			// Each string in hatrat pairs by index with the replacement in scims, so both lists
-			// must keep the same length and order. The last pair deletes dots and spaces, so
+      		temp=temp.ToLower();
+      		List<string> eredeti=new List<string>();
+			List<string>cserelendo=new List<string>();
+			// Each string in eredeti pairs by index with the replacement in cserelendo, so both
+			// lists must keep the same length and order. The last pair deletes dots and spaces, so
 			// search text can differ in spacing and still match.
-			hatrat.AddRange(new string[]{"áä","é","ííÍ","óöő","úüű",". "});
-			scims.AddRange(new string[]{"a","e","i","o","u",""});
-			for(int i=0;i<hatrat.Count;i++){
-					string atrat=hatrat[i];
-					for(int j=0;j<atrat.Length;j++){
-						char k=atrat[j];
-						fuent=fuent.Replace(k.ToString(),scims[i]);
+			eredeti.AddRange(new string[]{"áä","é","ííÍ","óöő","úüű",". "});
+			cserelendo.AddRange(new string[]{"a","e","i","o","u",""});
+			for(int i=0;i<eredeti.Count;i++){
+					string egy=eredeti[i];
+					for(int j=0;j<egy.Length;j++){
+						char k=egy[j];
+						temp=temp.Replace(k.ToString(),cserelendo[i]);
 					}
 
 			}
-			return fuent;
+			return temp;
 		}
 		
 		void toolStripButton1_Click_1(object sender, EventArgs e)
@@ -290,9 +290,9 @@ namespace adatbazis {
 			// Makes sure the pics folder exists before the screenshot dialog may save into it.
 			if(!System.IO.Directory.Exists("pics"))
 				System.IO.Directory.CreateDirectory("pics");
-			Image keplet=new Cap().CaptureFormToImage(this);
-			Fenykep fantasy=new Fenykep(user.realnev,keplet);
-			fantasy.ShowDialog();
+			Image kep=new Cap().CaptureFormToImage(this);
+			Fenykep fenykep=new Fenykep(user.realnev,kep);
+			fenykep.ShowDialog();
 		}
 		/// <summary>
 		/// Each tab reloads its data every time it becomes selected, so its lists reflect changes
