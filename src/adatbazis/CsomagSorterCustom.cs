@@ -83,31 +83,30 @@ namespace adatbazis
             // order for this nev.
             if (rows.Length != 0)
                 for (int i = 0; i < rows.Length; i++) rows[i].Delete();
-            int vv = 0;
+            int sorszam = 0;
             foreach (Csomag csom in this.corder.Keys)
             {
-                this.corder.TryGetValue(csom, out vv);
-                db.AddRow("customorders", nev, csom.csomagkod, vv.ToString());
+                this.corder.TryGetValue(csom, out sorszam);
+                db.AddRow("customorders", nev, csom.csomagkod, sorszam.ToString());
             }
         }
 
         public int Compare(Csomag x, Csomag y)
         {
-            int u, z; Csomag us;
+            int u, z;
             // If no match is found, u keeps the 0 that the failed TryGetValue set, so the package
             // sorts like position 0.
             if (!this.corder.TryGetValue(x, out u))
                 foreach (Csomag o in this.corder.Keys)
                 {
-                    us = o;
                     // A package with no items sorts before the other one, and equal to another
                     // unlisted one with no items.
                     if (x.tetelek.Count == 0)
                         return (y.tetelek.Count == 0 && !this.corder.ContainsKey(y)) ? 0 : -1;
-                    if(us.tetelek.Count>0)
-                        if(us.tetelek[0].aru.arukod == x.tetelek[0].aru.arukod)
+                    if(o.tetelek.Count>0)
+                        if(o.tetelek[0].aru.arukod == x.tetelek[0].aru.arukod)
                         {
-                            this.corder.TryGetValue(us, out u);
+                            this.corder.TryGetValue(o, out u);
                             break;
                         }
                 }
@@ -115,13 +114,12 @@ namespace adatbazis
             if(!this.corder.TryGetValue(y, out z))
                 foreach(Csomag o in this.corder.Keys)
                 {
-                    us = o;
                     if(y.tetelek.Count == 0)
                         return 1;
-                    if(us.tetelek.Count>0)
-                        if(us.tetelek[0].aru.arukod == y.tetelek[0].aru.arukod)
+                    if(o.tetelek.Count>0)
+                        if(o.tetelek[0].aru.arukod == y.tetelek[0].aru.arukod)
                         {
-                            this.corder.TryGetValue(us, out z);
+                            this.corder.TryGetValue(o, out z);
                             break;
                         }
                 }

@@ -51,12 +51,11 @@ namespace adatbazis
                     {
                         foreach (Csomag cs in kosar)
                         {
-                            Csomag csomag = (Csomag)cs;
                             // Only packages with valid "0" or "1" are reduced, and they are
                             // matched by the product code of their first line, so a package with
                             // no lines here would throw.
-                            if ((csomag.valid == "0" || csomag.valid == "1") && t.aru.arukod == csomag.tetelek[0].aru.arukod)
-                                for (int n = 0; n < t.mennyiseg; n++) csomagok.Add(csomag.csomagkod);
+                            if ((cs.valid == "0" || cs.valid == "1") && t.aru.arukod == cs.tetelek[0].aru.arukod)
+                                for (int n = 0; n < t.mennyiseg; n++) csomagok.Add(cs.csomagkod);
                         }
                     }
                     // A package code is listed once per unit of each promotion line of its
@@ -83,8 +82,7 @@ namespace adatbazis
                 }
             foreach (Csomag cs in toBeMoved)
             {
-                Csomag csomag = (Csomag)cs;
-                kosar.Add(csomag);
+                kosar.Add(cs);
             }
         }
 
@@ -144,25 +142,22 @@ namespace adatbazis
             List<Csomag> sima = new List<Csomag>();
             foreach (Csomag cs in kosar)
             {
-                Csomag csomag = (Csomag)cs;
-                if (csomag.tetelek.Count == 0)
-                    sima.Add(csomag);
+                if (cs.tetelek.Count == 0)
+                    sima.Add(cs);
             }
             kosar = new List<Csomag>();
             foreach (Tetel tetel in tetelek)
                 foreach (Csomag cs in alap)
                 {
-                    Csomag csomag = (Csomag)cs;
-                    if (csomag.tetelek[0].aru.arukod == tetel.aru.arukod)
+                    if (cs.tetelek[0].aru.arukod == tetel.aru.arukod)
                     {
-                        Inc(csomag, tetel.mennyiseg);
+                        Inc(cs, tetel.mennyiseg);
                         break;
                     }
                 }
             foreach (Csomag cs in sima)
             {
-                Csomag csomag = (Csomag)cs;
-                kosar.Add(csomag);
+                kosar.Add(cs);
             }
         }
 

@@ -43,9 +43,9 @@ namespace adatbazis
         public void rajzol(object sender, DrawToolTipEventArgs e)
         {
             e.Graphics.Clear(Color.LightGoldenrodYellow);
-            string[] szocskak = Visszajaro().Split('\n');
-            for (int i = 0; i < szocskak.Length; i++)
-                e.Graphics.DrawString(szocskak[i], f, Brushes.Black, 0, f.GetHeight(e.Graphics) * i);
+            string[] sorok = Visszajaro().Split('\n');
+            for (int i = 0; i < sorok.Length; i++)
+                e.Graphics.DrawString(sorok[i], f, Brushes.Black, 0, f.GetHeight(e.Graphics) * i);
         }
 
         public string Visszajaro()

@@ -26,7 +26,7 @@ namespace adatbazis
         public DataSet energyCustomers = null;//<--ez ugyanaz, mint energyDB.Tables["Zakaznici"], de szebb úgy
         public bool CustomersReady = false;
 
-        private List<AdapterforES> t2;
+        private List<AdapterforES> adapterek;
 
         private Processwatcher pw;
 
@@ -107,7 +107,7 @@ namespace adatbazis
             pw.Write("Kapcsolódás az energy adatbázishoz...");
             energycon = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=C:\\Program Files\\SoftWare\\324\\db\\EnergyK.mdb;" +
             "Jet OLEDB:Database Password=DB_PASSWORD;");
-            t2 = new List<AdapterforES>();
+            adapterek = new List<AdapterforES>();
             load_all2();
         }
 
@@ -159,7 +159,7 @@ namespace adatbazis
             int i = 0;
             string notloadedyet = "";
             energycon.Open();
-            t2 = new List<AdapterforES>();
+            adapterek = new List<AdapterforES>();
             // Retrieve the schema of all tables in the table collection 
             DataTable dtSchema2 = energycon.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
 
@@ -173,7 +173,7 @@ namespace adatbazis
                 try
                 {
                     specialForFill.Fill(energyDB.Tables[tablename]);
-                    t2.Add(new AdapterforES(specialForFill, tablename));
+                    adapterek.Add(new AdapterforES(specialForFill, tablename));
                 }
                 catch (Exception) { notloadedyet += tablename + Environment.NewLine; i++; }
             }
@@ -347,7 +347,7 @@ namespace adatbazis
             DataRow row = dataSet.Tables[tablanev].NewRow();
             try
             {
-                row.ItemArray = (object[])p;
+                row.ItemArray = p;
                 dataSet.Tables[tablanev].Rows.Add(row);
             }
             catch (Exception e)
@@ -384,7 +384,7 @@ namespace adatbazis
             }
             try
             {
-                edit[0].ItemArray = (object[])param;
+                edit[0].ItemArray = param;
             }
             catch (Exception e)
             {
@@ -413,8 +413,8 @@ namespace adatbazis
         /// </returns>
         public string InsertOrEditIfExists(String tablanev, String where, String[] param)
         {
-            DataRow[] nemez = dataSet.Tables[tablanev].Select(where);
-            if (nemez.Length == 0)
+            DataRow[] letezo = dataSet.Tables[tablanev].Select(where);
+            if (letezo.Length == 0)
                 return AddRow(tablanev, param);
             else
                 return EditRow(tablanev, where, param);

@@ -285,8 +285,7 @@ namespace adatbazis
 
         public bool ervenyes()
         {
-            String snev = lejar;
-            String[] S = snev.Split('.');
+            String[] S = lejar.Split('.');
             if (S.Length != 2) return false;
             int ev;
             int honap;

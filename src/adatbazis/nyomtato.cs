@@ -67,7 +67,7 @@ namespace adatbazis
 
         private PrintPageEventArgs e;
 
-        private string wtftoprint = "";
+        private string mitnyomtat = "";
 
         private OleDbAdatbazis db;
 
@@ -121,7 +121,7 @@ namespace adatbazis
             this.sorok = new List<List<string>>();
             this.szinek = new List<List<Color>>();
             this.akciososzlopok = new List<Brush>();
-            this.wtftoprint = "";
+            this.mitnyomtat = "";
             this.pages = 0;
 
             List<string> sor1 = new List<string>();
@@ -455,7 +455,7 @@ namespace adatbazis
             this.sorok = new List<List<string>>();
             this.szinek = new List<List<Color>>();
             this.akciososzlopok = null;
-            this.wtftoprint = "";
+            this.mitnyomtat = "";
             this.pages = 0;
 
             List<Mozgas> mozgasok;
@@ -600,7 +600,7 @@ namespace adatbazis
                 else
                 {
                     k = mozgasok[i].kosar;
-                    if (bizomanyos.raktarkod == "3041") sor[0] = mozgasok[i].ToStringNyomtatni(true).ToString(); else sor[0] = mozgasok[i].ToStringNyomtatni(false).ToString();
+                    if (bizomanyos.raktarkod == "3041") sor[0] = mozgasok[i].ToStringNyomtatni(true); else sor[0] = mozgasok[i].ToStringNyomtatni(false);
                 }
 
                 for (int x = 0; x < sor1.Count; x++)
@@ -723,28 +723,28 @@ namespace adatbazis
             this.xOldaltoresRacsok.Add(0);
             this.yOldaltoresRacsok.Add(0);
 
-            int banyo = 0;
-            int sikonk = 0;
+            int oszlopszam = 0;
+            int sorszam = 0;
             foreach (List<string> sor in this.sorok)
             {
-                sikonk++;
-                banyo = 0;
+                sorszam++;
+                oszlopszam = 0;
                 foreach (string cella in sor)
                 {
-                    banyo++;
+                    oszlopszam++;
                     this.l.Text = cella;
                     // Cells in the two header rows are drawn vertically, so width and height swap.
                     // The label height sets the column width and the label width sets the row
                     // height.
-                    if ((sikonk == 1 || sikonk == 2) && banyo != 1)
+                    if ((sorszam == 1 || sorszam == 2) && oszlopszam != 1)
                     {
-                        xmeret[banyo - 1] = this.l.Height;
-                        if (ymeret[sikonk - 1] < this.l.Width) ymeret[sikonk - 1] = this.l.Width;
+                        xmeret[oszlopszam - 1] = this.l.Height;
+                        if (ymeret[sorszam - 1] < this.l.Width) ymeret[sorszam - 1] = this.l.Width;
                     }
                     else
                     {
-                        if (ymeret[sikonk - 1] < this.l.Height) ymeret[sikonk - 1] = this.l.Height;
-                        if (xmeret[banyo - 1] < this.l.Width) xmeret[banyo - 1] = this.l.Width;
+                        if (ymeret[sorszam - 1] < this.l.Height) ymeret[sorszam - 1] = this.l.Height;
+                        if (xmeret[oszlopszam - 1] < this.l.Width) xmeret[oszlopszam - 1] = this.l.Width;
                     }
                 }
                 // Borders are recomputed after each row. Their final values come from the last
@@ -941,9 +941,9 @@ namespace adatbazis
         public void Print(PrintPageEventArgs ee, Label helpLabel, Font ff)
         {
             PrintPosta.MonoJavitas(ee);
-            if (wtftoprint == "arlista") PrintArlista(ee, helpLabel, ff);
+            if (mitnyomtat == "arlista") PrintArlista(ee, helpLabel, ff);
             else
-                if (wtftoprint == "lejarat") PrintLejarat(ee, helpLabel, ff);
+                if (mitnyomtat == "lejarat") PrintLejarat(ee, helpLabel, ff);
                 else
                 {
                     this.e = ee;
@@ -975,7 +975,7 @@ namespace adatbazis
             this.db = db;
             this.c = cc;
             this.csakEnergys = csak;
-            this.wtftoprint = "arlista";
+            this.mitnyomtat = "arlista";
             this.columnWidth1 = this.columnWidth2 = 0;
         }
 
@@ -1057,7 +1057,7 @@ namespace adatbazis
         {
             this.db = db;
             this.lista = lista;
-            this.wtftoprint = "lejarat";
+            this.mitnyomtat = "lejarat";
             this.columnWidth1 = this.columnWidth2 = this.columnWidth3 = 0;
         }
 
